@@ -1,0 +1,11 @@
+namespace drarolix.Models.Base
+{
+    /// <summary>
+    /// Selects which committee operation a committee request performs.
+    /// </summary>
+    public enum CommitteeAction
+    {
+        GetCustomerCommittee,
+        GetCommitteeDetail
+    }
+}

@@ -1,0 +1,12 @@
+namespace drarolix.Models.Base
+{
+    /// <summary>
+    /// Selects which operation FeeManagement runs for a single request type.
+    /// </summary>
+    public enum FeeManagementAction
+    {
+        GetStatus,
+        GetFeesByStatus,
+        GetCustomerStatement
+    }
+}

@@ -1,0 +1,17 @@
+using drarolix.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace drarolix.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class AddressPage : Renderers.GradientContentPage
+    {
+        public AddressPage()
+        {
+            InitializeComponent();
+
+            BindingContext = AddressViewModel.Instance;
+        }
+    }
+}

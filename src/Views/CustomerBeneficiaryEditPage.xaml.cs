@@ -1,0 +1,8 @@
+using drarolix.Views.Renderers;
+
+namespace drarolix.Views
+{
+    public partial class CustomerBeneficiaryEditPage : GradientContentPage
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace drarolix.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Quanonia : ResourceDictionary
+    {
+        public Quanonia()
+        {
+            // Without this call the dictionary stays empty; the markup-defined resources load
+            // here.
+            InitializeComponent();
+        }
+    }
+}

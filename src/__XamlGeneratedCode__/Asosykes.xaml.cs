@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+namespace __XamlGeneratedCode__ {
+    [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Asosykes.xaml")]
+    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+    public partial class Asosykes : global::Xamarin.Forms.ResourceDictionary {
+        
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
+        public Asosykes() {
+            // Entries from Asosykes.xaml are added only by this call, so the dictionary is empty
+            // until it returns.
+            this.InitializeComponent();
+        }
+    }
+}
