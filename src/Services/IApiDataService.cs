@@ -1,7 +1,6 @@
 using drarolix.Models.Base;
 using drarolix.Models.Request;
 using drarolix.Models.Response;
-using drarolix.Models.Response.Base;
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;

@@ -1,5 +1,4 @@
 using drarolix.Models.Base;
-using SQLite;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 

@@ -89,6 +89,10 @@ namespace FormsPlatform
                     a => (string)a ?? args.Buttons?.FirstOrDefault() ?? buttons.FirstOrDefault(),
                     r => args.SetResult((string)r));
             });
+            // A prompt takes the queued text (null = cancel); with none queued it is cancelled.
+            MessagingCenter.Subscribe<Page, PromptArguments>(Gate, Page.PromptSignalName, (page, args) =>
+                Answer(page, args.Title, args.Message, new List<string> { args.Accept, args.Cancel }, a => a as string,
+                    r => args.SetResult((string)r)));
         }
 
         /// <summary>

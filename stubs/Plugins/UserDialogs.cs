@@ -43,6 +43,13 @@ namespace Acr.UserDialogs
         public string CancelText { get; set; } = "Cancel";
     }
 
+    public class PromptResult
+    {
+        public bool Ok { get; set; }
+
+        public string Text { get; set; }
+    }
+
     public interface IProgressDialog : IDisposable
     {
         string Title { get; set; }
@@ -65,6 +72,8 @@ namespace Acr.UserDialogs
         Task<bool> ConfirmAsync(ConfirmConfig config, CancellationToken? cancelToken = null);
 
         Task<string> ActionSheetAsync(string title, string cancel, string destructive, CancellationToken? cancelToken = null, params string[] buttons);
+
+        Task<PromptResult> PromptAsync(string message, string title = null, string okText = null, string cancelText = null, string placeholder = "", CancellationToken? cancelToken = null);
 
         IProgressDialog Loading(string title = null, Action onCancel = null, string cancelText = null, bool show = true, MaskType? maskType = null);
 
@@ -135,6 +144,12 @@ namespace Acr.UserDialogs
         public Task<string> ActionSheetAsync(string title, string cancel, string destructive, CancellationToken? cancelToken = null, params string[] buttons)
         {
             return Device.InvokeOnMainThreadAsync(() => ShownPage.DisplayActionSheet(title, cancel, destructive, buttons));
+        }
+
+        public async Task<PromptResult> PromptAsync(string message, string title = null, string okText = null, string cancelText = null, string placeholder = "", CancellationToken? cancelToken = null)
+        {
+            var text = await Device.InvokeOnMainThreadAsync(() => ShownPage.DisplayPromptAsync(title, message, okText ?? "Ok", cancelText ?? "Cancel", placeholder));
+            return new PromptResult { Ok = text != null, Text = text };
         }
 
         public IProgressDialog Loading(string title = null, Action onCancel = null, string cancelText = null, bool show = true, MaskType? maskType = null)
