@@ -16,6 +16,15 @@ namespace drarolix.Views
     {
         private const string IconFontFamily = "MaterialFontIcons";
 
+        private AgendaCancellationPage AgendaCancellationPageInstance;
+        private Frame xTitleFrame, xDateFrame, xSiteFrame, xServiceFrame, xProfessionalFrame, xCancellationFrame;
+        private Button xCancellationButton, xBackButton;
+
+        public AgendaCancellationPage()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Builds the whole page in code; the frames and buttons assigned here must exist before
         /// bindings or handlers touch them.

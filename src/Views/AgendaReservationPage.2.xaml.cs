@@ -1,16 +1,10 @@
-using drarolix.Constants;
 using drarolix.Controllers;
-using drarolix.DependencyInterfaces;
-using drarolix.Localize;
 using drarolix.Models;
 using drarolix.Models.Base;
 using drarolix.Services;
-using drarolix.Utils;
 using drarolix.ViewModels;
 using Rg.Plugins.Popup.Services;
 using Newtonsoft.Json;
-using Plugin.Permissions.Abstractions;
-using Plugin.Permissions;
 using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -30,60 +24,6 @@ namespace drarolix.Views
             InitializeComponent();
             ScreenSize.ApplyResolution(this);
         }
-
-        #region "Layout"
-        /// <summary>
-        /// Builds the layout in code. The binding paths resolve against the BindingContext, and
-        /// AgendaPageInstance is set here so that OnAppearing can attach the resize handler.
-        /// </summary>
-        private void InitializeComponent()
-        {
-            AgendaPageInstance = this;
-            SetBinding(Page.TitleProperty, "Title");
-
-            xTittleFrame = CreateBoundFrame("eEventItem.title");
-            xDateFrame = CreateBoundFrame("eEventItem.schedule");
-            xSiteFrame = CreateBoundFrame("eEventItem.Site");
-            xServiceFrame = CreateBoundFrame("eEventItem.ServiceType");
-            xProfessionalFrame = CreateBoundFrame("eEventItem.Professional");
-
-            xProcessButton = new Button();
-            xProcessButton.SetBinding(Button.CommandProperty, "InsertAgendaProcessCommand");
-            xProcessButton.SetBinding(VisualElement.IsVisibleProperty, "isVisibleIA");
-
-            Button waitingListButton = new Button();
-            waitingListButton.SetBinding(Button.CommandProperty, "WaitingListProcessCommand");
-            waitingListButton.SetBinding(VisualElement.IsVisibleProperty, "isVisibleWL");
-
-            xBackButton = new Button();
-            xBackButton.SetBinding(Button.CommandProperty, "BackProcessCommand");
-
-            Content = new ScrollView
-            {
-                Content = new StackLayout
-                {
-                    Children =
-                    {
-                        xTittleFrame,
-                        xDateFrame,
-                        xSiteFrame,
-                        xServiceFrame,
-                        xProfessionalFrame,
-                        xProcessButton,
-                        waitingListButton,
-                        xBackButton
-                    }
-                }
-            };
-        }
-
-        private static Frame CreateBoundFrame(string path)
-        {
-            Label label = new Label();
-            label.SetBinding(Label.TextProperty, path);
-            return new Frame { Content = label };
-        }
-        #endregion
 
         #region "Resolution"
         void ResizeComponents(object sender, EventArgs e)

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
-using drarolix.Models.Cat;
 using drarolix.Controls;
 using drarolix.ViewModels;
 
@@ -9,6 +8,10 @@ namespace drarolix.Views
 {
     public partial class AgendaReservationPage : Renderers.GradientContentPage
     {
+        private AgendaReservationPage AgendaPageInstance;
+        private Frame xTittleFrame, xDateFrame, xSiteFrame, xServiceFrame, xProfessionalFrame;
+        private Button xProcessButton, xBackButton;
+
         /// <summary>
         /// Builds the whole page in code; element names registered here must match the fields
         /// assigned afterwards.
@@ -21,7 +24,7 @@ namespace drarolix.Views
             Resources = new ResourceDictionary();
             Resources.Add("MessageTemplateSelector", new SurveyTemplateSelector());
 
-            SetBinding(TitleProperty, "Title");
+            this.SetBinding(TitleProperty, "Title");
             SetDynamicResource(Renderers.GradientContentPage.EndColorProperty, "EndColor");
             NavigationPage.SetHasNavigationBar(this, false);
             SetDynamicResource(Renderers.GradientContentPage.StartColorProperty, "StartColor");

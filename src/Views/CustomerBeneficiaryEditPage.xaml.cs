@@ -4,5 +4,9 @@ namespace drarolix.Views
 {
     public partial class CustomerBeneficiaryEditPage : GradientContentPage
     {
+        public CustomerBeneficiaryEditPage()
+        {
+            InitializeComponent();
+        }
     }
 }

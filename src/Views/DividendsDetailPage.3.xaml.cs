@@ -9,8 +9,11 @@ namespace drarolix.Views
 {
     public partial class DividendsDetailPage : GradientContentPage
     {
-        private sealed partial class bx
+        private sealed partial class DetailItemTemplateLoader
         {
+            internal DividendsDetailPage root;
+            internal object[] parentValues;
+
             internal object LoadDataTemplate()
             {
                 var grid = new Grid

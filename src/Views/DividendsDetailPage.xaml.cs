@@ -31,7 +31,8 @@ namespace drarolix.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            ViewModel.OnAppearing();
+            // Opened through the navigation service, the page gets its view model as binding context.
+            (ViewModel ?? (DividendsDetailViewModel)BindingContext).OnAppearing();
         }
 
         public void UpdateView()

@@ -1,27 +1,61 @@
-using drarolix.Effects;
+using drarolix.Converters;
 using drarolix.Helpers;
 using drarolix.Models;
 using drarolix.Models.Base;
 using drarolix.Services;
-using drarolix.Utils;
-using drarolix.Utils.Func;
 using drarolix.ViewModels;
+using drarolix.Views.Renderers;
 using FFImageLoading.Transformations;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using static drarolix.Models.Requests.LoanApplicationRequests.GetLoanApplicationCreditEvaluationRequest;
-using static drarolix.Models.Requests.LoanApplicationRequests.GetLoanApplicationRequest.Response;
-using static drarolix.Models.Requests.LoanApplicationRequests.SaveLoanApplicationRequest;
-using static drarolix.Models.Requests.LoanApplicationRequests.UploadLoanApplicationCustomerDocumentByteArrayRequest;
-using static drarolix.Utils.Enumaration;
-using static drarolix.Utils.Types;
-using static drarolix.ViewModels.LoanaApplicationRequestPageViewModel;
 namespace drarolix.Views
 {
-    public partial class LoanaApplicationRequestPage 
+    public partial class LoanaApplicationRequestPage : GradientContentPage
     {
+        /// <summary>
+        /// The request in code: amount, the banking account and the loans to refund chosen in
+        /// their modals, the credit rule evaluations, and the buttons that evaluate and go on or
+        /// leave.
+        /// </summary>
+        public LoanaApplicationRequestPage()
+        {
+            Title = "Solicitud de Crédito";
+            SetDynamicResource(StartColorProperty, "StartColor");
+            SetDynamicResource(EndColorProperty, "EndColor");
+
+            var principalEntry = new Entry { Placeholder = "Monto Solicitado", Keyboard = Keyboard.Numeric };
+            principalEntry.SetBinding(Entry.TextProperty, nameof(LoanaApplicationRequestViewModel.Principal), BindingMode.TwoWay, new CurrencyConverter());
+
+            var bankingAccountButton = new Button();
+            bankingAccountButton.SetBinding(Button.CommandProperty, nameof(LoanaApplicationRequestViewModel.BankingAccountSelectionTapCommand));
+            bankingAccountButton.SetBinding(Button.TextProperty, new Binding(nameof(LoanaApplicationRequestViewModel.BankingAccountSelected) + ".BankingAccount_CustomerDisplayAccount") { FallbackValue = "Cuenta Bancaria", TargetNullValue = "Cuenta Bancaria" });
+
+            var loanRefundButton = new Button { Text = "Préstamos a Refundir" };
+            loanRefundButton.SetBinding(Button.CommandProperty, nameof(LoanaApplicationRequestViewModel.LoanRefundSelectionTapCommand));
+            var loanRefundLabel = new Label();
+            loanRefundLabel.SetBinding(Label.TextProperty, nameof(LoanaApplicationRequestViewModel.LoanRefundAmount), stringFormat: "{0:N2}");
+
+            var evaluations = new StackLayout();
+            BindableLayout.SetItemTemplate(evaluations, CreateCreditRuleEvaluationTemplate());
+            evaluations.SetBinding(BindableLayout.ItemsSourceProperty, nameof(LoanaApplicationRequestViewModel.CreditRuleEvaluations));
+
+            var continueButton = new Button { Text = "Continuar" };
+            continueButton.SetBinding(Button.CommandProperty, nameof(LoanaApplicationRequestViewModel.EvaluateLoanApplicationTapCommand));
+            var cancelButton = new Button { Text = "Regresar" };
+            cancelButton.SetBinding(Button.CommandProperty, nameof(LoanaApplicationRequestViewModel.CancelLoanApplicationTapCommand));
+
+            Content = new ScrollView
+            {
+                Content = new StackLayout
+                {
+                    Padding = new Thickness(10),
+                    Children = { principalEntry, bankingAccountButton, loanRefundButton, loanRefundLabel, evaluations, continueButton, cancelButton }
+                }
+            };
+        }
+
         /// <summary>
         /// Builds the row template for one credit rule evaluation: rule name, non-compliance
         /// message and the action to take, stacked top to bottom in that order.

@@ -1,14 +1,14 @@
+using drarolix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace drarolix.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ServiceMultiplePaymentFavoritePaymentPage : Renderers.GradientContentPage
     {
         #region fields
 
-
+        private short OperationType;
 
         #endregion fields
 
@@ -20,7 +20,10 @@ namespace drarolix.Views
 
         #region methods
 
-
+        private void CalculateLoanMonthlyPayment()
+        {
+            ((ServiceMultiplePaymentFavoritePaymentViewModel)BindingContext).LOANCalculateMonthlyPaymentDue();
+        }
 
         #endregion methods
     }

@@ -8,22 +8,11 @@ namespace drarolix.Views {
     
     public partial class TransferSavingsAccountPage : drarolix.Views.Renderers.GradientContentPage {
 
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]private void InitializeComponent() {
-            if (global::Xamarin.Forms.Internals.ResourceLoader.IsEnabled) {
-                var _resources = new global::Xamarin.Forms.Internals.ResourceLoader.ResourceLoadingQuery();
-                _resources.AssemblyName = typeof(TransferSavingsAccountPage).GetTypeInfo().Assembly.GetName();
-                _resources.ResourcePath = "Views/TransferSavingsAccountPage.xaml";
-                _resources.Instance = this;
-                if (global::Xamarin.Forms.Internals.ResourceLoader.CanProvideContentFor(_resources)) {
-                    __InitComponentRuntime();
-                    return;
-                }
-            }
-            if (global::Xamarin.Forms.Xaml.Internals.XamlLoader.XamlFileProvider != null && global::Xamarin.Forms.Xaml.Internals.XamlLoader.XamlFileProvider(GetType()) != null) {
-                __InitComponentRuntime();
-                return;
-            }
+        private Button xSavingSelectionButton, xSecondSavingSelectionButton, xConfirmButton, xCancelButton;
+        private Entry txtFromCapitalBalance, txtFromInterestBalance, txtToCapitalBalance, xDescriptionEntry, xAmountTransactionEntry, xInterestAmountTransactionEntry;
+        private ScrollView scrollView;
 
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]private void InitializeComponent() {
             xSavingSelectionButton = new Button();
             txtFromCapitalBalance = new Entry();
             txtFromInterestBalance = new Entry();
@@ -218,7 +207,7 @@ namespace drarolix.Views {
             innerLayout.Children.Add(headerFrame);
             innerLayout.Children.Add(contentGrid);
 
-            var scrollView = new ScrollView
+            scrollView = new ScrollView
             {
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.FillAndExpand,

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 namespace __XamlGeneratedCode__ {
-    [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Asosykes.xaml")]
     [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
     public partial class Asosykes : global::Xamarin.Forms.ResourceDictionary {

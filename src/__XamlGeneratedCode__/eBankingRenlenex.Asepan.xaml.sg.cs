@@ -1,7 +1,6 @@
 namespace __XamlGeneratedCode__ {
     
     
-    [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Asepan.xaml")]
     [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
     public partial class __Type0b9bd7d276874963b902aca1fc80c1b7 : global::Xamarin.Forms.ResourceDictionary

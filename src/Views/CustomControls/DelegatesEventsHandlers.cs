@@ -1,3 +1,4 @@
+using System;
 using drarolix.ViewModels;
 using Xamarin.Forms;
 
@@ -7,4 +8,8 @@ namespace drarolix.Views.CustomControls
     /// Raised when a repeater view adds an item.
     /// </summary>
     public delegate void RepeaterViewItemAddedEventHandler(object sender, RepeaterViewItemAddedEventArgs args);
+
+    public class RepeaterViewItemAddedEventArgs : EventArgs
+    {
+    }
 }
