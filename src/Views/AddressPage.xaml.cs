@@ -9,6 +9,7 @@ namespace drarolix.Views
     {
         public AddressPage()
         {
+            InitializeCodeLayout();
             InitializeComponent();
 
             BindingContext = AddressViewModel.Instance;

@@ -18,6 +18,7 @@ namespace drarolix.Views
     {
         public DigitalCardPage()
         {
+            InitializeCardLayout();
             InitializeComponent();
         }
 

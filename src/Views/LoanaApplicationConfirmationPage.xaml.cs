@@ -9,6 +9,7 @@ namespace drarolix.Views
         public LoanaApplicationConfirmationPage()
         {
             // Builds the controls declared in the XAML; nothing exists before it runs.
+            BuildLayout();
             InitializeComponent();
         }
     }
