@@ -1,0 +1,8 @@
+using drarolix.Models.Base;
+
+namespace drarolix.Models.Request
+{
+    public class CustomerTransactionsB2BAppRequest : BaseRequest
+    {
+    }
+}
