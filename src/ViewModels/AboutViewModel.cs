@@ -1,7 +1,5 @@
 using drarolix.Services;
-using Xamarin.Essentials;
 using Xamarin.Forms;
-using drarolix.Models;
 using System.Threading.Tasks;
 using drarolix.DataBase;
 using drarolix.Models.Base;
@@ -18,9 +16,10 @@ namespace drarolix.ViewModels
 		/// Replaces the whole main page, so this view model is dropped and parameter loading starts
 		/// over with a freshly resolved view model.
 		/// </summary>
-		public ICommand ReLoad => new Command(() =>
+		public ICommand ReLoad => new Command(async () =>
 		{
 			Xamarin.Forms.Application.Current.MainPage = new Views.LoadingParametersPage { BindingContext = App.Container.Resolve<LoadingParametersViewModel>() };
+			await ((LoadingParametersViewModel)Xamarin.Forms.Application.Current.MainPage.BindingContext).Init();
 		});
 
 		private string _ApiUrl;

@@ -1,11 +1,8 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
-using drarolix.Helpers.Validations;
 using drarolix.Models.Base;
-using drarolix.Models.Request;
 using drarolix.Models.Response;
 using drarolix.Services;
 using Xamarin.Forms;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Acr.UserDialogs;
-using drarolix.Helpers.Validations;
 using drarolix.Models.Base;
 using drarolix.Models.Request;
 using drarolix.Models.Response;

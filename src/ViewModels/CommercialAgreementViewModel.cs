@@ -1,7 +1,6 @@
 using Acr.UserDialogs;
 using drarolix.DataBase;
 using drarolix.Models.Base;
-using drarolix.Models.Request;
 using drarolix.Models.Response;
 using drarolix.Services;
 using drarolix.Views.CustomControls;

@@ -8,8 +8,6 @@ using drarolix.Helpers;
 using drarolix.Modules;
 using drarolix.Services;
 using drarolix.Views;
-using drarolix.Views.CustomControls;
-using Plugin.Media;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -1,6 +1,5 @@
 using drarolix.Helpers.Validations;
 using drarolix.Models.Base;
-using drarolix.Models.Request;
 using drarolix.Models.Response;
 using drarolix.Services;
 using System;

@@ -1,4 +1,3 @@
-using drarolix.Helpers.Validations;
 using drarolix.Models.Base;
 using drarolix.Models.Request;
 using drarolix.Models.Response;

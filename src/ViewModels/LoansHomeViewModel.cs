@@ -1,7 +1,6 @@
 using drarolix.Models.Base;
 using drarolix.Models.Request;
 using drarolix.Services;
-using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;

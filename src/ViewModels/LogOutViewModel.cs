@@ -1,16 +1,12 @@
-using drarolix.Helpers.Navigation;
 using drarolix.Models.Base;
 using drarolix.Services;
-using drarolix.Views;
 using System;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using drarolix.DataBase;
 using drarolix.Helpers;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Lottie.Forms;
-using DeviceInfo = Xamarin.Essentials.DeviceInfo;
 
 namespace drarolix.ViewModels
 {

@@ -7,16 +7,13 @@ using Acr.UserDialogs;
 using Com.OneSignal;
 using drarolix.DataBase;
 using drarolix.Helpers;
-using drarolix.Helpers.Navigation;
 using drarolix.Helpers.Validations;
 using drarolix.Models.Base;
 using drarolix.Models.Request;
 using drarolix.Models.Response;
 using drarolix.Services;
-using drarolix.Views;
 using Plugin.Fingerprint.Abstractions;
 using Xamarin.Forms;
-using DeviceInfo = Xamarin.Essentials.DeviceInfo;
 
 namespace drarolix.ViewModels
 {

@@ -10,7 +10,6 @@ using drarolix.Models.Request;
 using drarolix.Models.Response;
 using System;
 using Acr.UserDialogs;
-using drarolix.Views;
 using System.Windows.Input;
 
 namespace drarolix.ViewModels

@@ -1,6 +1,5 @@
 using drarolix.DataBase;
 using drarolix.Models.Base;
-using drarolix.Models.Request;
 using drarolix.Models.Response;
 using drarolix.Services;
 using System;
@@ -9,7 +8,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
-using drarolix.Views;
 using Xamarin.Forms;
 
 namespace drarolix.ViewModels
