@@ -8,10 +8,7 @@ namespace drarolix.Models.Response
     /// </summary>
     public class BeneficiaryInformationResponse
     {
-        /// <summary>
-        /// Uses SessionTagInfo, not BaseCallInfo, and does not implement IResponse.
-        /// </summary>
-        public SessionTagInfo SessionTag { get; set; }
+        public BaseCallInfo SessionTag { get; set; }
 
         public CUST_Beneficiary Data { get; set; }
 

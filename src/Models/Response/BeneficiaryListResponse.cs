@@ -8,7 +8,7 @@ namespace drarolix.Models.Response
     /// </summary>
     public class BeneficiaryListResponse
     {
-        public SessionTagInfo SessionTag { get; set; }
+        public BaseCallInfo SessionTag { get; set; }
 
         public List<CUST_Beneficiary> Data { get; set; }
 

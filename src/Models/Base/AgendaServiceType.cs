@@ -1,0 +1,6 @@
+namespace drarolix.Models.Base
+{
+    public class AgendaServiceType
+    {
+    }
+}

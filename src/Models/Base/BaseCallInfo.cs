@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using Xamarin.Essentials;
+
+namespace drarolix.Models.Base
+{
+    public class BaseCallInfo
+    {
+        public BaseCallInfo()
+        {
+            Platform = DeviceInfo.Manufacturer == "HUAWEI" ? "HUAWEI" : DeviceInfo.Platform.ToString();
+        }
+
+        public bool IsSuccessFull { get; set; }
+        public string Message { get; set; }
+        public List<ValidationItem> Validations { get; set; }
+        public int AppVersionID { get; set; }
+        public int CustomerID { get; set; }
+        public int UserID { get; set; }
+        public string Platform { get; set; }
+    }
+}

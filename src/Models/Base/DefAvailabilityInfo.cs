@@ -1,0 +1,7 @@
+namespace drarolix.Models.Base
+{
+    public class DefAvailabilityInfo
+    {
+        public string LoanType_Name { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace drarolix.Models.Base
+{
+    public class PaymentModeItem
+    {
+        public string PaymentMode_Code { get; set; }
+        public string PaymentMode_Name { get; set; }
+    }
+}

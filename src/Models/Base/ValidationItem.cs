@@ -1,0 +1,7 @@
+namespace drarolix.Models.Base
+{
+    public class ValidationItem
+    {
+        public string Mensaje { get; set; }
+    }
+}
