@@ -4,5 +4,8 @@ namespace drarolix.Models.Request
 {
     public class AddressAppRequest : BaseRequest
     {
+        public AddressAction Action { get; set; }
+
+        public AddressItem Data { get; set; }
     }
 }

@@ -4,5 +4,6 @@ namespace drarolix.Models.Request
 {
     public class AgendaCustomerRequest : BaseRequest
     {
+        public string CancellationReason_Name { get; set; }
     }
 }
