@@ -52,7 +52,7 @@ static void Print(Element element, string indent)
     };
     if (!string.IsNullOrWhiteSpace(text))
     {
-        Console.WriteLine(indent + text);
+        Console.WriteLine(indent + (text.Length > 100 ? text.Substring(0, 100) + "…" : text));
     }
     var (items, template) = element switch
     {
