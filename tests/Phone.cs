@@ -5,6 +5,9 @@ using System.Net.Sockets;
 using Backend;
 using drarolix;
 using drarolix.Helpers;
+using drarolix.Services;
+using drarolix.ViewModels;
+using drarolix.Views;
 using FormsPlatform;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
@@ -88,6 +91,34 @@ namespace drarolix.Tests
         public static Task Tap(System.Windows.Input.ICommand command, object parameter = null)
         {
             return Device.InvokeOnMainThreadAsync(() => command.Execute(parameter));
+        }
+
+        /// <summary>Signs the seeded member in as the user does: login button, fields, login.</summary>
+        public async Task SignInAsync(string rememberPassword = "No")
+        {
+            var carousel = await Shows<NewsCarouselPage>();
+            var news = await WaitFor(() => carousel.BindingContext as NewsCarouselViewModel, "the carousel's view model");
+            await Tap(news.LoginCommand);
+            var login = (LoginViewModel)(await Shows<LoginPage>()).BindingContext;
+            await Device.InvokeOnMainThreadAsync(() =>
+            {
+                login.UserName.Value = "mrojas";
+                login.Password.Value = "Ahorro#2026";
+            });
+            PhonePlatform.Answers.Enqueue(rememberPassword);
+            await Tap(login.LoginCommand);
+            await Shows<HomePage>();
+        }
+
+        /// <summary>Opens a view model's page through the app's navigation service, as a menu does.</summary>
+        public static Task Open<TViewModel>() where TViewModel : BaseViewModel
+        {
+            return Device.InvokeOnMainThreadAsync(() => App.Container.Resolve<INavService>().NavigateTo<TViewModel>());
+        }
+
+        public static Task Open<TViewModel, TParameter>(TParameter parameter) where TViewModel : BaseViewModel
+        {
+            return Device.InvokeOnMainThreadAsync(() => App.Container.Resolve<INavService>().NavigateTo<TViewModel, TParameter>(parameter));
         }
 
         public async ValueTask DisposeAsync()
