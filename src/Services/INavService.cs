@@ -14,7 +14,8 @@ namespace drarolix.Services
         Task GoBack();
 
         /// <summary>
-        /// Callers can turn this off to block navigation.
+        /// Callers can turn this off to block the menu's navigation (changes of the root page) while
+        /// a form the member must finish is open.
         /// </summary>
         bool CanNavigate { get; set; }
         bool CanGoBack { get; }

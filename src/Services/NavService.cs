@@ -55,8 +55,6 @@ namespace drarolix.Services
 
         private async Task Show<TVM>(bool modal, Func<TVM, Task> init) where TVM : BaseViewModel
         {
-            if (!CanNavigate)
-                return;
             var created = CreatePage<TVM>(out var viewModel);
             if (modal)
                 await XamarinFormsNav.PushModalAsync(created, true);
@@ -83,8 +81,6 @@ namespace drarolix.Services
         /// </summary>
         private async Task SetRoot<TVM>(Func<TVM, Task> init) where TVM : BaseViewModel
         {
-            if (!CanNavigate)
-                return;
             page = CreatePage<TVM>(out var viewModel);
             await init(viewModel);
         }

@@ -34,7 +34,7 @@ namespace drarolix.ViewModels
         private string _EntityAddress_DetailedAddress;
 
         /// <summary>
-        /// The view model last built by the container, which AddressPage binds.
+        /// The view model last built, which AddressPage binds until the navigation service sets its own.
         /// </summary>
         public static AddressViewModel Instance { get; private set; }
 

@@ -139,10 +139,13 @@ namespace drarolix.ViewModels
         }
 
         /// <summary>
-        /// Puts the view model's page as the new root of the master-detail page's detail.
+        /// Puts the view model's page as the new root of the master-detail page's detail, unless
+        /// NavService.CanNavigate is off.
         /// </summary>
         public async Task NavigateTo<TVM>() where TVM : BaseViewModel
         {
+            if (!NavService.CanNavigate)
+                return;
             var mdp = Application.Current.MainPage as MasterDetailPage;
             mdp.IsPresented = false;
             await NavService.ChangeRoot<TVM>();

@@ -2,6 +2,7 @@ using Acr.UserDialogs;
 using drarolix.DataBase;
 using drarolix.Models.Base;
 using drarolix.Services;
+using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
@@ -59,5 +60,35 @@ namespace drarolix.ViewModels
         public string RegionName { get => _RegionName; set { _RegionName = value; OnPropertyChanged(); } }
         public string PreferredName { get => _PreferredName; set { _PreferredName = value; OnPropertyChanged(); } }
         public ImageSource DigitalCardBackImage { get => _DigitalCardBackImage; set { _DigitalCardBackImage = value; OnPropertyChanged(); } }
+
+        public override async Task Init()
+        {
+            IsBusy = true;
+            var info = await _ApiDataService.GetCustomerPersonInfo(new BaseRequest());
+            if (info?.SessionTag?.IsSuccessFull == true)
+            {
+                CompanyName = info.CompanyName;
+                // The company line shows only when the member's card names one.
+                IsCompanyNameVisible = !string.IsNullOrEmpty(info.CompanyName);
+                VirtualID = info.VirtualID;
+                Person_IdNumber = info.Person_IdNumber;
+                FullName = info.FullName;
+                EnrollmentDate = info.EnrollmentDate?.ToString("dd/MM/yyyy");
+                CustomerStatus = info.CustomerStatus;
+                DateOfBirth = info.DateOfBirth?.ToString("dd/MM/yyyy");
+                RegionName = info.RegionName;
+                PreferredName = info.PreferredName;
+                DigitalCardBackImage = ImageSource.FromUri(new Uri(_ApiDataService.BaseUri, $"api/CustomerInformation/GetDigitalCardBackImage/{info.SessionTag.AppVersionID}"));
+                var photo = await _ApiDataService.GetCustomerPhoto(new BaseRequest());
+                if (photo?.SessionTag?.IsSuccessFull == true)
+                {
+                    Photo = photo.Photo;
+                    OnPropertyChanged(nameof(PhotoSource));
+                }
+            }
+            else
+                await ShowMessageAsync(info?.SessionTag);
+            IsBusy = false;
+        }
     }
 }

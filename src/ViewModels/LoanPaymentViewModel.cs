@@ -348,9 +348,8 @@ namespace drarolix.ViewModels
 
             IsBusy = true;
 
-            // IsBusy is cleared only when all three checks fail; in any other case it stays true,
-            // and later save taps return at the IsBusy guard.
-            if (!ValidateFromSelectedAccount() && !ValidateDescription() && !ValidateAmount())
+            // Every check runs, so each field shows its error; a failed one frees the screen again.
+            if (!ValidateFromSelectedAccount() | !ValidateDescription() | !ValidateAmount())
             {
                 IsBusy = false;
             }
@@ -479,9 +478,13 @@ namespace drarolix.ViewModels
 
         #endregion Methods
 
+        /// <summary>
+        /// Opened with the loan to pay, which loads the eligible accounts as Init does.
+        /// </summary>
         public override Task Init(LoanOperationItem parameter)
         {
-            return Task.CompletedTask;
+            Loan = parameter;
+            return Init();
         }
     }
 

@@ -2,7 +2,11 @@ using Acr.UserDialogs;
 using drarolix.DataBase;
 using drarolix.Helpers.Validations;
 using drarolix.Models.Base;
+using drarolix.Models.Interfases;
+using drarolix.Models.Request;
+using drarolix.Models.Response;
 using drarolix.Services;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 
 namespace drarolix.ViewModels
@@ -10,8 +14,9 @@ namespace drarolix.ViewModels
     /// <summary>
     /// The figures of a loan application before it is saved and approved.
     /// </summary>
-    public class LoanaApplicationConfirmationViewModel : BaseViewModel
+    public class LoanaApplicationConfirmationViewModel : BaseViewModel<CreateLoanApplicationAppResponse>
     {
+        private long _LoanApplicationId;
         private readonly IApiDataService _ApiDataService;
         private DefAvailabilityInfo _DefAvailability;
         private decimal _Principal;
@@ -29,10 +34,11 @@ namespace drarolix.ViewModels
         {
             _ApiDataService = apiDataService;
             Title = "Confirmación";
+            SaveLoanApplicationTapCommand = new Command(async () => await SaveAsync());
             CancelLoanApplicationTapCommand = new Command(async () => await NavService.GoBack());
         }
 
-        public Command SaveLoanApplicationTapCommand { get; set; }
+        public Command SaveLoanApplicationTapCommand { get; }
         public Command CancelLoanApplicationTapCommand { get; }
 
         public DefAvailabilityInfo DefAvailability { get => _DefAvailability; set { _DefAvailability = value; OnPropertyChanged(); } }
@@ -47,5 +53,43 @@ namespace drarolix.ViewModels
         public BankingAccountItem BankingAccountSelected { get => _BankingAccountSelected; set { _BankingAccountSelected = value; OnPropertyChanged(); } }
         public bool IsBankingAccountSectionVisible { get => _IsBankingAccountSectionVisible; set { _IsBankingAccountSectionVisible = value; OnPropertyChanged(); } }
         public string ProcessButtonName { get => _ProcessButtonName; set { _ProcessButtonName = value; OnPropertyChanged(); } }
+
+        public override Task Init(CreateLoanApplicationAppResponse parameter)
+        {
+            var application = parameter.LOANA_LoanApplication;
+            _LoanApplicationId = application.LOANA_LoanApplication_Id;
+            DefAvailability = parameter.LOANA_DefAvailability;
+            Principal = application.Principal;
+            AnticipatedInterestAmount = application.AnticipatedInterestAmount;
+            LoanRefundAmount = application.LoanRefundAmount;
+            Charges = application.Charges;
+            DisbursmentNetAmount = application.DisbursmentNetAmount;
+            Term.Value = application.Term;
+            Quota.Value = application.Quota;
+            PaymentModeSelected = application.PaymentMode;
+            BankingAccountSelected = application.BankingAccount;
+            IsBankingAccountSectionVisible = application.PaymentMode?.PaymentMode_RequiresBankingAccount == true;
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Saves the payment mode of the application, then approves it; the answer is shown.
+        /// </summary>
+        private async Task SaveAsync()
+        {
+            if (IsBusy)
+                return;
+            IsBusy = true;
+            IResponse response = await _ApiDataService.SaveLoanApplicationPaymentMode(new LoanApplicationPaymentModeAppRequest
+            {
+                LOANA_LoanApplication_Id = _LoanApplicationId,
+                PaymentMode_Code = PaymentModeSelected?.PaymentMode_Code,
+                PERS_BankingAccount_ID = BankingAccountSelected?.PERS_BankingAccount_ID ?? 0
+            });
+            if (response?.SessionTag?.IsSuccessFull == true)
+                response = await _ApiDataService.ApproveLoanApplication(new LoanApplicationAppRequest { LOANA_LoanApplication_Id = _LoanApplicationId });
+            IsBusy = false;
+            await ShowMessageAsync(response?.SessionTag, true);
+        }
     }
 }

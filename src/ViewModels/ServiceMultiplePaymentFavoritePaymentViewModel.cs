@@ -4,6 +4,7 @@ using drarolix.Helpers.Validations;
 using drarolix.Models.Base;
 using drarolix.Models.Request;
 using drarolix.Services;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
@@ -30,6 +31,7 @@ namespace drarolix.ViewModels
         private string _LoanTermPeriodicityName;
         private decimal _TotalCharges;
         private decimal _LoanPaymentPeriodicity;
+        private List<SavingsAccountItem> _Savings = new List<SavingsAccountItem>();
 
         public ServiceMultiplePaymentFavoritePaymentViewModel(INavService navService, IApiDataService apiDataService, IAnalyticsService analyticsService, IUserDialogs dialogs, IPathService dbPathService, AppData data)
             : base(navService, analyticsService, dialogs, dbPathService, data)
@@ -38,12 +40,18 @@ namespace drarolix.ViewModels
             Title = "Pago de Servicios";
             CancelTapCommand = new Command(async () => await NavService.GoBack());
             ValidateTermCommand = new Command(() => LoanTermPeriodicity.Validate());
+            FromSavingSelectionCommand = new Command(async () => await NavService.NavigateModalTo<SavingAccountSelectionViewModel, SavingSelectionTypeBase>(
+                new SavingSelectionTypeBase { Items = new List<SavingsAccountItem>(_Savings), ProcessType = SavingModalSelectionType.ServiceFavoriteMultiplePayment }));
+            CalculateLoanMonthlyPaymentCommand = new Command(async () => await CalculateLoanPaymentAsync());
+            ProcessPaymentTapCommand = new Command(async () => await ProcessPaymentAsync());
+            FromSelectedAccountID.Validations.Add(new IsNotNullOrEmptyRule<int?> { ValidationMessage = "Cuenta Requerida" });
+            MessagingCenter.Subscribe<ServiceMultiplePaymentFavoritePaymentViewModel, SavingsAccountItem>(this, "SavingSelection", (sender, obj) => FromSavingSelected = obj, this);
         }
 
-        public Command ProcessPaymentTapCommand { get; set; }
+        public Command ProcessPaymentTapCommand { get; }
         public Command CancelTapCommand { get; }
-        public Command FromSavingSelectionCommand { get; set; }
-        public Command CalculateLoanMonthlyPaymentCommand { get; set; }
+        public Command FromSavingSelectionCommand { get; }
+        public Command CalculateLoanMonthlyPaymentCommand { get; }
         public Command ValidateTermCommand { get; }
         public Command SubmitFavoritePaymentCommand { get; set; }
         public Command DeleteLoanPaymentCommand { get; set; }
@@ -70,7 +78,17 @@ namespace drarolix.ViewModels
 
         public bool IsSavChecked { get => _IsSavChecked; set { _IsSavChecked = value; OnPropertyChanged(); } }
         public bool IsLoanChecked { get => _IsLoanChecked; set { _IsLoanChecked = value; OnPropertyChanged(); } }
-        public SavingsAccountItem FromSavingSelected { get => _FromSavingSelected; set { _FromSavingSelected = value; OnPropertyChanged(); } }
+        public SavingsAccountItem FromSavingSelected
+        {
+            get => _FromSavingSelected;
+            set
+            {
+                _FromSavingSelected = value;
+                FromSelectedAccountID.Value = value?.SAV_SavingsAccount_Id;
+                CapitalBalanceAmount = value?.SavingsAccount_AvailableBalance ?? 0;
+                OnPropertyChanged();
+            }
+        }
         public decimal CapitalBalanceAmount { get => _CapitalBalanceAmount; set { _CapitalBalanceAmount = value; OnPropertyChanged(); } }
         public string LOANTypeName { get => _LOANTypeName; set { _LOANTypeName = value; OnPropertyChanged(); } }
         public decimal LoanMaximumAvailableAmount { get => _LoanMaximumAvailableAmount; set { _LoanMaximumAvailableAmount = value; OnPropertyChanged(); } }
@@ -93,6 +111,65 @@ namespace drarolix.ViewModels
             }
             ItemsList = new ObservableCollection<PendingVoucherItem>(response.PendingVouchers ?? Enumerable.Empty<PendingVoucherItem>());
             Amount.Value = ItemsList.Sum(x => x.Amount);
+            LOANTypeName = response.LoanType_Name;
+            LoanMaximumAvailableAmount = response.LoanMaximumAvailableAmount;
+            TermPeriodicityLabel = $"Plazo ({response.LoanTermPeriodicityName}, máximo {response.LoanMaximumTerm})";
+            LoanTermPeriodicityName = "Calcular Cuota";
+            LoanTermPeriodicity.Validations.Clear();
+            LoanTermPeriodicity.Validations.Add(new IsValidRangeRule<int> { MinValue = 1, MaxValue = response.LoanMaximumTerm, ValidationMessage = $"El plazo debe estar entre 1 y {response.LoanMaximumTerm}" });
+            var savings = await _ApiDataService.GetCustomerSavings(new BaseRequest());
+            _Savings = savings?.Savings ?? new List<SavingsAccountItem>();
+            FromSavingSelected = _Savings.FirstOrDefault(x => x.SAV_SavingsAccount_Id == FromSavingSelected?.SAV_SavingsAccount_Id);
+        }
+
+        private async Task CalculateLoanPaymentAsync()
+        {
+            if (IsBusy || !LoanTermPeriodicity.Validate())
+                return;
+            IsBusy = true;
+            var response = await _ApiDataService.CalculateLoanPayment(new PublicServicePaymentAppRequest { Amount = Amount.Value, LoanTermPeriodicity = LoanTermPeriodicity.Value });
+            IsBusy = false;
+            if (response?.SessionTag?.IsSuccessFull != true)
+            {
+                await ShowMessageAsync(response?.SessionTag);
+                return;
+            }
+            TotalCharges = response.TotalCharges;
+            LoanPaymentPeriodicity = response.LoanPaymentPeriodicity;
+        }
+
+        /// <summary>
+        /// Pays the vouchers from the chosen savings account, or with the loan whose quota was
+        /// calculated; on success the vouchers are loaded again.
+        /// </summary>
+        private async Task ProcessPaymentAsync()
+        {
+            if (IsBusy || !HasPendingVouchers)
+                return;
+            string message = null;
+            if (!IsSavChecked && !IsLoanChecked)
+                message = "Seleccione la forma de pago.";
+            else if (IsSavChecked && !FromSelectedAccountID.Validate())
+                return;
+            else if (IsLoanChecked && (!LoanTermPeriodicity.Validate() || LoanPaymentPeriodicity <= 0))
+                message = "Calcule la cuota del crédito para el plazo indicado.";
+            if (message != null)
+            {
+                await Dialogs.AlertAsync(message, "Atención", "Aceptar");
+                return;
+            }
+            IsBusy = true;
+            var response = await _ApiDataService.ProcessPayment(new PublicServicePaymentAppRequest
+            {
+                ReferenceIds = ItemsList.Select(x => x.ReferenceId).ToList(),
+                Amount = Amount.Value,
+                SAV_SavingsAccount_Id = IsSavChecked ? FromSelectedAccountID.Value : null,
+                LoanTermPeriodicity = IsLoanChecked ? LoanTermPeriodicity.Value : 0
+            });
+            IsBusy = false;
+            await ShowMessageAsync(response?.SessionTag, true);
+            if (response?.SessionTag?.IsSuccessFull == true)
+                await Init();
         }
 
         /// <summary>

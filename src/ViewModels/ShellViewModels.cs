@@ -146,12 +146,6 @@ namespace drarolix.ViewModels
             : base(navService, analyticsService, dialogs, dbPathService, data) { }
     }
 
-    public class SavingAccountSelectionViewModel : BaseViewModel
-    {
-        public SavingAccountSelectionViewModel(INavService navService, IAnalyticsService analyticsService, IUserDialogs dialogs, IPathService dbPathService, AppData data)
-            : base(navService, analyticsService, dialogs, dbPathService, data) { }
-    }
-
     public class WithdrawalSavingsAccountsViewModel : BaseViewModel
     {
         public WithdrawalSavingsAccountsViewModel(INavService navService, IAnalyticsService analyticsService, IUserDialogs dialogs, IPathService dbPathService, AppData data)

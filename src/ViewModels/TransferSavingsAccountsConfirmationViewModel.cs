@@ -2,6 +2,7 @@ using Acr.UserDialogs;
 using drarolix.DataBase;
 using drarolix.Models;
 using drarolix.Models.Base;
+using drarolix.Models.Request;
 using drarolix.Services;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -22,9 +23,10 @@ namespace drarolix.ViewModels
             _ApiDataService = apiDataService;
             Title = "Confirmar Transferencia";
             CancelTapCommand = new Command(async () => await NavService.GoBack());
+            ConfirmTapCommand = new Command(async () => await ConfirmAsync());
         }
 
-        public Command ConfirmTapCommand { get; set; }
+        public Command ConfirmTapCommand { get; }
         public Command CancelTapCommand { get; }
 
         public SavingsTransferCalculations Calculations { get => _Calculations; set { _Calculations = value; OnPropertyChanged(); } }
@@ -33,6 +35,28 @@ namespace drarolix.ViewModels
         {
             Calculations = parameter;
             return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Moves the money and shows the answer; once done, it goes back to the form.
+        /// </summary>
+        private async Task ConfirmAsync()
+        {
+            if (IsBusy)
+                return;
+            IsBusy = true;
+            var response = await _ApiDataService.TransferSavingsAccountAmount(new TransferAccountAppRequest
+            {
+                FromSavingsAccount_Id = Calculations.FromSavingSelected.SAV_SavingsAccount_Id,
+                ToSavingsAccount_Id = Calculations.ToSavingSelected.SAV_SavingsAccount_Id,
+                Amount = Calculations.TransactionAmount,
+                InterestAmount = Calculations.InterestAmountTransaction,
+                Detail = Calculations.TransferDetail
+            });
+            IsBusy = false;
+            await ShowMessageAsync(response?.SessionTag, true);
+            if (response?.SessionTag?.IsSuccessFull == true)
+                await NavService.GoBack();
         }
     }
 }

@@ -48,6 +48,8 @@ namespace drarolix.ViewModels
         private bool _IsButtonEnabled;
         private bool _IsInterestBalanceVisible;
         private bool _IsInterestAmountEnabled;
+        private Command _FromSavingSelectionCommand;
+        private Command _ToSavingSelectionCommand;
 
         public TransferSavingsAccountsViewModel(INavService navService, IApiDataService apiDataService, IAnalyticsService analyticsService, IUserDialogs dialogs, IPathService dbPathService, AppData data)
             : base(navService, analyticsService, dialogs, dbPathService, data)
@@ -71,8 +73,11 @@ namespace drarolix.ViewModels
             }, this);
         }
 
-        public Command FromSavingSelectionCommand { get; set; }
-        public Command ToSavingSelectionCommand { get; set; }
+        /// <summary>
+        /// Set by the page once it is bound (they open its popups), so they say they changed.
+        /// </summary>
+        public Command FromSavingSelectionCommand { get => _FromSavingSelectionCommand; set { _FromSavingSelectionCommand = value; OnPropertyChanged(); } }
+        public Command ToSavingSelectionCommand { get => _ToSavingSelectionCommand; set { _ToSavingSelectionCommand = value; OnPropertyChanged(); } }
         public Command ValidateDescriptionCommand { get; }
         public Command ValidateAmountCommand { get; }
         public Command ValidateInterestAmountCommand { get; }
@@ -109,6 +114,11 @@ namespace drarolix.ViewModels
                 Amount.Validations.Clear();
                 if (value != null)
                     Amount.Validations.Add(new IsValidRangeRule<decimal> { MinValue = 1, MaxValue = value.SavingsAccount_AvailableBalance, Type = NumberType.Amount });
+                // The interest may move too when the account has some, at most all of it.
+                IsInterestBalanceVisible = IsInterestAmountEnabled = value?.SavingsAccount_InterestBalance > 0;
+                InterestAmount.Validations.Clear();
+                if (value != null)
+                    InterestAmount.Validations.Add(new IsValidRangeRule<decimal> { MinValue = 0, MaxValue = value.SavingsAccount_InterestBalance, Type = NumberType.Amount });
                 OnPropertyChanged();
             }
         }
@@ -151,7 +161,7 @@ namespace drarolix.ViewModels
 
         private async Task SaveAsync()
         {
-            var valid = new[] { FromSelectedAccountID.Validate(), ToSelectedAccountID.Validate(), Description.Validate(), Amount.Validate() }.All(x => x);
+            var valid = new[] { FromSelectedAccountID.Validate(), ToSelectedAccountID.Validate(), Description.Validate(), Amount.Validate(), InterestAmount.Validate() }.All(x => x);
             if (!valid || IsBusy)
                 return;
             var calculations = new SavingsTransferCalculations
@@ -163,7 +173,9 @@ namespace drarolix.ViewModels
                 InterestEnabled = IsInterestAmountEnabled,
                 InterestAmountTransaction = IsInterestAmountEnabled ? InterestAmount.Value : 0,
                 FromNewCapitalBalance = FromSavingSelected.SavingsAccount_AvailableBalance - Amount.Value,
-                ToNewCapitalBalance = ToSavingSelected.SavingsAccount_CapitalBalance + Amount.Value
+                ToNewCapitalBalance = ToSavingSelected.SavingsAccount_CapitalBalance + Amount.Value,
+                NewInterestBalance = FromSavingSelected.SavingsAccount_InterestBalance - (IsInterestAmountEnabled ? InterestAmount.Value : 0),
+                ToNewInterestBalance = ToSavingSelected.SavingsAccount_InterestBalance + (IsInterestAmountEnabled ? InterestAmount.Value : 0)
             };
             await NavService.NavigateTo<TransferSavingsAccountsConfirmationViewModel, SavingsTransferCalculations>(calculations);
         }

@@ -27,7 +27,6 @@ namespace drarolix.Views
     public class SavingsAccountDetailPage : ContentPage { }
     public class NewSavingsAccountPage : ContentPage { }
     public class ChangeSavingsAccountPage : ContentPage { }
-    public class TransferSavingsAccountConfirmationPage : ContentPage { }
     public class WithdrawalSavingsAccountPage : ContentPage { }
     public class ReadGiftCardPage : ContentPage { }
     public class ReadGiftCardScannerXFPage : ContentPage { }
@@ -71,7 +70,6 @@ namespace drarolix.Views
 
 namespace drarolix.Views.CustomControls
 {
-    public class SavingAccountSelectionPage : ContentPage { }
     public class ServicePaymentDefinitionSelectionPage : ContentPage { }
     public class ServicePaymentFavoriteSelectionPage : ContentPage { }
     public class ServicePaymentFavoriteMultipleSelectionPage : ContentPage { }

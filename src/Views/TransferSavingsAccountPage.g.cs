@@ -125,14 +125,14 @@ namespace drarolix.Views {
             xAmountTransactionEntry.Placeholder = "Monto de Capital a Transferir";
             xAmountTransactionEntry.Style = (Style)FindStaticResource("EntryMoneyFormat");
             xAmountTransactionEntry.SetBinding(Entry.TextProperty, new Binding("Amount.Value", BindingMode.TwoWay, currencyConverter));
-            AddValidation(xAmountTransactionEntry, "Description.IsValid", "ValidateAmountCommand");
+            AddValidation(xAmountTransactionEntry, "Amount.IsValid", "ValidateAmountCommand");
             var amountGrid = CreateFieldGrid("FALabelMoneyBillAlt", 2, xAmountTransactionEntry, CreateValidationLabel("Amount.Errors", 1));
 
             // Interest amount
             xInterestAmountTransactionEntry.Placeholder = "Monto de Interés a Transferir";
             xInterestAmountTransactionEntry.Style = (Style)FindStaticResource("EntryMoneyFormat");
             xInterestAmountTransactionEntry.SetBinding(Entry.TextProperty, new Binding("InterestAmount.Value", BindingMode.TwoWay, currencyConverter));
-            AddValidation(xInterestAmountTransactionEntry, "Description.IsValid", "ValidateInterestAmountCommand");
+            AddValidation(xInterestAmountTransactionEntry, "InterestAmount.IsValid", "ValidateInterestAmountCommand");
             var interestAmountGrid = CreateFieldGrid("FALabelMoneyBillAlt", 2, xInterestAmountTransactionEntry, CreateValidationLabel("InterestAmount.Errors", 1));
             interestAmountGrid.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsInterestAmountEnabled"));
 

@@ -10,6 +10,7 @@ namespace drarolix.Models.Base
 
         public string LoanOperation_AppId { get; set; }
         public string Loan_LoanType_Name { get; set; }
+        public decimal LoanOperation_Balance { get; set; }
 
         public bool IsChecked
         {

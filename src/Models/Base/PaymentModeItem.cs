@@ -4,5 +4,6 @@ namespace drarolix.Models.Base
     {
         public string PaymentMode_Code { get; set; }
         public string PaymentMode_Name { get; set; }
+        public bool PaymentMode_RequiresBankingAccount { get; set; }
     }
 }

@@ -8,5 +8,6 @@ namespace drarolix.Models.Response
     {
         public BaseCallInfo SessionTag { get; set; }
         public List<LoanApplicationCreditRuleEvaluation> CreditRuleEvaluations { get; set; }
+        public LoanApplicationItem LOANA_LoanApplication { get; set; }
     }
 }

@@ -1,0 +1,62 @@
+// Stand-in for the cooperative's back end: the menus by category (the LOAN menu of the loans home)
+// and the loans a loan application may refund (jobs 15 and 17).
+using drarolix.Models.Base;
+using drarolix.Models.Request;
+using drarolix.Models.Response;
+
+namespace Backend
+{
+    public partial class Server
+    {
+        /// <summary>The menus by category; an entry blocked by its schedule carries the note the member sees.</summary>
+        public Dictionary<string, MenuCategoryItem> MenuCategories { get; } = new Dictionary<string, MenuCategoryItem>
+        {
+            {
+                "LOAN", new MenuCategoryItem
+                {
+                    Title = "Préstamos", PageName = "LOAN", ERP_MenuItem_Status = 1,
+                    MenuItems = new List<MenuCategoryItem>
+                    {
+                        new MenuCategoryItem { Title = "Mis Préstamos", PageName = "VIEWLOANS", ERP_MenuItem_Order = 1, ERP_MenuItem_Status = 1 },
+                        new MenuCategoryItem { Title = "Solicitar Crédito", PageName = "CREATELOANA", ERP_MenuItem_Order = 2, ERP_MenuItem_Status = 1, ERP_MenuItem_TokenRequired = 1, ERP_MenuItem_IsNewIndicator = 1 },
+                        new MenuCategoryItem { Title = "Calculadora de Crédito", PageName = "LOANCALC", ERP_MenuItem_Order = 3, ERP_MenuItem_Status = 1 },
+                        new MenuCategoryItem { Title = "Pagar Préstamo", PageName = "LOANPAY", ERP_MenuItem_Order = 4, ERP_MenuItem_Status = 1, ERP_MenuItem_TokenRequired = 1, IsDisabledBySchedule = true, ERP_MenuItem_Obs = "Los pagos se reciben de 6:00 a 22:00." },
+                    },
+                }
+            },
+        };
+
+        /// <summary>The member's loans that a loan application may refund (consolidate).</summary>
+        public List<LoanPaymentInformationItem> LoansForRefund { get; } = new List<LoanPaymentInformationItem>
+        {
+            new LoanPaymentInformationItem { LoanOperation_AppId = "OP-2024-0101", Loan_LoanType_Name = "Crédito Personal" },
+            new LoanPaymentInformationItem { LoanOperation_AppId = "OP-2025-0230", Loan_LoanType_Name = "Crédito Vivienda" },
+            new LoanPaymentInformationItem { LoanOperation_AppId = "OP-2025-0412", Loan_LoanType_Name = "Crédito Vehículo" },
+        };
+
+        /// <summary>The operations each loan application refunds, by application id.</summary>
+        public Dictionary<long, List<string>> LoanApplicationRefunds { get; } = new Dictionary<long, List<string>>();
+
+        public MenuAppCategoriesResponse GetMenuCategoryItems(MenuAppRequest request)
+        {
+            return request.Category != null && MenuCategories.TryGetValue(request.Category, out var category)
+                ? Ok(new MenuAppCategoriesResponse { Category = category })
+                : Fail<MenuAppCategoriesResponse>("La categoría de menú no existe.");
+        }
+
+        public BaseAppResponse UpdateLoanaRefund(UpdateLoanPaymentAppRequest request)
+        {
+            if (request.LOANA_LoanApplication_Id == 0)
+            {
+                return Fail<BaseAppResponse>("La solicitud de crédito es requerida.");
+            }
+            var operations = (request.LoanPaymentList ?? new List<LoanPaymentInformationItem>()).Select(l => l.LoanOperation_AppId).ToList();
+            if (operations.Count == 0 || operations.Any(o => LoansForRefund.All(l => l.LoanOperation_AppId != o)))
+            {
+                return Fail<BaseAppResponse>("Debe indicar operaciones existentes para refundir.");
+            }
+            LoanApplicationRefunds[request.LOANA_LoanApplication_Id] = operations;
+            return Ok(new BaseAppResponse());
+        }
+    }
+}
