@@ -14,7 +14,7 @@ namespace drarolix.ViewModels
     /// </summary>
     public class TransferSavingsAccountsConfirmationViewModel : BaseViewModel<SavingsTransferCalculations>
     {
-        private readonly IApiDataService _ApiDataService;
+        protected readonly IApiDataService _ApiDataService;
         private SavingsTransferCalculations _Calculations;
 
         public TransferSavingsAccountsConfirmationViewModel(INavService navService, IApiDataService apiDataService, IAnalyticsService analyticsService, IUserDialogs dialogs, IPathService dbPathService, AppData data)
@@ -45,6 +45,18 @@ namespace drarolix.ViewModels
             if (IsBusy)
                 return;
             IsBusy = true;
+            var answer = await ProcessAsync();
+            IsBusy = false;
+            await ShowMessageAsync(answer, true);
+            if (answer?.IsSuccessFull == true)
+                await NavService.GoBack();
+        }
+
+        /// <summary>
+        /// Sends the operation to the back end and returns its answer.
+        /// </summary>
+        protected virtual async Task<BaseCallInfo> ProcessAsync()
+        {
             var response = await _ApiDataService.TransferSavingsAccountAmount(new TransferAccountAppRequest
             {
                 FromSavingsAccount_Id = Calculations.FromSavingSelected.SAV_SavingsAccount_Id,
@@ -53,10 +65,7 @@ namespace drarolix.ViewModels
                 InterestAmount = Calculations.InterestAmountTransaction,
                 Detail = Calculations.TransferDetail
             });
-            IsBusy = false;
-            await ShowMessageAsync(response?.SessionTag, true);
-            if (response?.SessionTag?.IsSuccessFull == true)
-                await NavService.GoBack();
+            return response?.SessionTag;
         }
     }
 }

@@ -1,51 +1,26 @@
 using Acr.UserDialogs;
 using drarolix.DataBase;
-using drarolix.Models;
 using drarolix.Models.Base;
 using drarolix.Models.Request;
 using drarolix.Services;
 using System.Threading.Tasks;
-using Xamarin.Forms;
 
 namespace drarolix.ViewModels
 {
     /// <summary>
-    /// The figures of a savings withdrawal before the member confirms it.
+    /// The figures of a savings withdrawal before the member confirms it; confirming withdraws the
+    /// amount and its commission.
     /// </summary>
-    public class WithdrawalSavingsAccountsConfirmationViewModel : BaseViewModel<SavingsTransferCalculations>
+    public class WithdrawalSavingsAccountsConfirmationViewModel : TransferSavingsAccountsConfirmationViewModel
     {
-        private readonly IApiDataService _ApiDataService;
-        private SavingsTransferCalculations _Calculations;
-
         public WithdrawalSavingsAccountsConfirmationViewModel(INavService navService, IApiDataService apiDataService, IAnalyticsService analyticsService, IUserDialogs dialogs, IPathService dbPathService, AppData data)
-            : base(navService, analyticsService, dialogs, dbPathService, data)
+            : base(navService, apiDataService, analyticsService, dialogs, dbPathService, data)
         {
-            _ApiDataService = apiDataService;
             Title = "Confirmar Retiro";
-            CancelTapCommand = new Command(async () => await NavService.GoBack());
-            ConfirmTapCommand = new Command(async () => await ConfirmAsync());
         }
 
-        public Command ConfirmTapCommand { get; }
-        public Command CancelTapCommand { get; }
-
-        public SavingsTransferCalculations Calculations { get => _Calculations; set { _Calculations = value; OnPropertyChanged(); } }
-
-        public override Task Init(SavingsTransferCalculations parameter)
+        protected override async Task<BaseCallInfo> ProcessAsync()
         {
-            Calculations = parameter;
-            return Task.CompletedTask;
-        }
-
-        /// <summary>
-        /// Withdraws the amount and its commission and shows the answer; once done, it goes back
-        /// to the form.
-        /// </summary>
-        private async Task ConfirmAsync()
-        {
-            if (IsBusy)
-                return;
-            IsBusy = true;
             var response = await _ApiDataService.WithdrawalSavingsAccountAmountV2(new WithdrawalAccountAppRequest
             {
                 SAV_SavingsAccount_Id = Calculations.FromSavingSelected.SAV_SavingsAccount_Id,
@@ -53,10 +28,7 @@ namespace drarolix.ViewModels
                 CommissionAmount = Calculations.CommissionAmount,
                 Detail = Calculations.TransferDetail
             });
-            IsBusy = false;
-            await ShowMessageAsync(response?.SessionTag, true);
-            if (response?.SessionTag?.IsSuccessFull == true)
-                await NavService.GoBack();
+            return response?.SessionTag;
         }
     }
 }
