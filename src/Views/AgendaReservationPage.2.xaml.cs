@@ -21,9 +21,64 @@ namespace drarolix.Views
     {
         public AgendaReservationPage()
         {
+            InitializeCodeLayout();
             InitializeComponent();
             ScreenSize.ApplyResolution(this);
         }
+
+        #region "Layout"
+        /// <summary>
+        /// Builds the layout in code. The binding paths resolve against the BindingContext, and
+        /// AgendaPageInstance is set here so that OnAppearing can attach the resize handler.
+        /// </summary>
+        private void InitializeCodeLayout()
+        {
+            AgendaPageInstance = this;
+            this.SetBinding(Page.TitleProperty, "Title");
+
+            xTittleFrame = CreateBoundFrame("eEventItem.title");
+            xDateFrame = CreateBoundFrame("eEventItem.schedule");
+            xSiteFrame = CreateBoundFrame("eEventItem.Site");
+            xServiceFrame = CreateBoundFrame("eEventItem.ServiceType");
+            xProfessionalFrame = CreateBoundFrame("eEventItem.Professional");
+
+            xProcessButton = new Button();
+            xProcessButton.SetBinding(Button.CommandProperty, "InsertAgendaProcessCommand");
+            xProcessButton.SetBinding(VisualElement.IsVisibleProperty, "isVisibleIA");
+
+            Button waitingListButton = new Button();
+            waitingListButton.SetBinding(Button.CommandProperty, "WaitingListProcessCommand");
+            waitingListButton.SetBinding(VisualElement.IsVisibleProperty, "isVisibleWL");
+
+            xBackButton = new Button();
+            xBackButton.SetBinding(Button.CommandProperty, "BackProcessCommand");
+
+            Content = new ScrollView
+            {
+                Content = new StackLayout
+                {
+                    Children =
+                    {
+                        xTittleFrame,
+                        xDateFrame,
+                        xSiteFrame,
+                        xServiceFrame,
+                        xProfessionalFrame,
+                        xProcessButton,
+                        waitingListButton,
+                        xBackButton
+                    }
+                }
+            };
+        }
+
+        private static Frame CreateBoundFrame(string path)
+        {
+            Label label = new Label();
+            label.SetBinding(Label.TextProperty, path);
+            return new Frame { Content = label };
+        }
+        #endregion
 
         #region "Resolution"
         void ResizeComponents(object sender, EventArgs e)
