@@ -263,10 +263,10 @@ namespace drarolix.Tests
         }
 
         [Fact]
-        public async Task LoanPayment_ChoosesAnEligibleAccountAndTheAmountFollowsItsBalance()
+        public async Task LoanPayment_ChoosesAnEligibleAccountTheAmountFollowsItsBalanceAndPays()
         {
             await using var phone = await SignedIn();
-            await OpenModal<LoanPaymentViewModel, LoanOperationItem>(new LoanOperationItem());
+            await OpenModal<LoanPaymentViewModel, LoanOperationItem>(new LoanOperationItem { LoanOperation_AppId = "OP-2024-0101" });
             var vm = await ViewModel<LoanPaymentPage, LoanPaymentViewModel>(phone);
             await Phone.WaitFor(() => vm.IsButtonEnabled, "the accounts loaded");
             Assert.Equal(new[] { 501, 502 }, vm.FromSavingsAccount.Select(a => a.SAV_SavingsAccount_Id));
@@ -281,11 +281,16 @@ namespace drarolix.Tests
             await Device.InvokeOnMainThreadAsync(() => { vm.IsAdditionalAmortizationAmount = true; vm.Amount.Value = 1500m; });
             await Phone.Tap(vm.ValidateAmountCommand);
             Assert.False(vm.Amount.IsValid);
-            await Device.InvokeOnMainThreadAsync(() => vm.Amount.Value = 1200m);
-            await Phone.Tap(vm.ValidateAmountCommand);
-            Assert.True(vm.Amount.IsValid);
-            await Phone.Tap(vm.CancelTapCommand);
+            await Device.InvokeOnMainThreadAsync(() =>
+            {
+                vm.Amount.Value = 200m;
+                vm.Description.Value = "Abono extraordinario";
+                vm.SelectedLoanPaymentItem = vm.LoanPaymentModes[0];
+            });
+            await Phone.Tap(vm.SaveTapCommand);
+            await Phone.Alert("a la operación OP-2024-0101");
             await phone.Shows<HomePage>();
+            Assert.Equal((1000m, 600m), (phone.Server.SavingsAccounts[1].SavingsAccount_AvailableBalance, phone.Server.LoanBalances["OP-2024-0101"]));
         }
 
         [Fact]

@@ -118,16 +118,20 @@ namespace drarolix.Tests
             await Phone.Tap(payment.CalculateLoanMonthlyPaymentCommand);
             await Phone.WaitFor(() => payment.LoanPaymentPeriodicity > 0, "the quota");
             Assert.Equal(1.88m, payment.TotalCharges);
+            await Device.InvokeOnMainThreadAsync(() => payment.LoanTermPeriodicity.Value = 3);
+            Assert.Equal(0m, payment.LoanPaymentPeriodicity);
+            await Phone.Tap(payment.CalculateLoanMonthlyPaymentCommand);
+            await Phone.WaitFor(() => payment.LoanPaymentPeriodicity > 0, "the quota for 3 months");
 
             await Phone.Tap(payment.ProcessPaymentTapCommand);
             await Phone.Alert("Se pagaron 3 recibos");
             var loan = phone.Server.ServicePaymentLoans.Single();
-            Assert.Equal((95.63m, 12, payment.LoanPaymentPeriodicity), (loan.Principal, loan.Term, loan.Quota));
+            Assert.Equal((95.63m, 3, payment.LoanPaymentPeriodicity), (loan.Principal, loan.Term, loan.Quota));
             Assert.Empty(phone.Server.PendingVouchers);
         }
 
         [Fact]
-        public async Task SavingsTransfer_ChoosesAccountsConfirmsAndMovesTheMoney()
+        public async Task SavingsTransfer_ChoosesAccountsConfirmsMovesTheMoneyAndShowsTheNewBalances()
         {
             await using var phone = await SignedIn();
             await Phone.Open<TransferSavingsAccountsViewModel>();
@@ -149,6 +153,19 @@ namespace drarolix.Tests
             await phone.Shows<TransferSavingsAccountPage>();
             var (from, to) = (phone.Server.SavingsAccounts[1], phone.Server.SavingsAccounts[0]);
             Assert.Equal((1000m, 10.75m, 500m, 9.10m), (from.SavingsAccount_CapitalBalance, from.SavingsAccount_InterestBalance, to.SavingsAccount_CapitalBalance, to.SavingsAccount_InterestBalance));
+            await Phone.WaitFor(() => transfer.FromSavingSelected.SavingsAccount_AvailableBalance == 1000m, "the balances loaded again");
+            Assert.Equal(450m, transfer.ToSavingSelected.SavingsAccount_AvailableBalance);
+
+            await Choose(phone, transfer.FromSavingSelectionCommand, 501);
+            await Choose(phone, transfer.ToSavingSelectionCommand, 502);
+            Assert.Empty(Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack);
+            await Device.InvokeOnMainThreadAsync(() => { transfer.Amount.Value = 300m; transfer.InterestAmount.Value = 0m; });
+            await Phone.Tap(transfer.SaveSavingTapCommand);
+            confirmation = await ViewModel<TransferSavingsAccountConfirmationPage, TransferSavingsAccountsConfirmationViewModel>(phone);
+            Assert.Equal(150m, confirmation.Calculations.FromNewCapitalBalance);
+            await Phone.Tap(confirmation.ConfirmTapCommand);
+            await Phone.Alert("Traslado de 300");
+            Assert.Equal((150m, 1300m), (to.SavingsAccount_AvailableBalance, from.SavingsAccount_AvailableBalance));
         }
 
         [Fact]

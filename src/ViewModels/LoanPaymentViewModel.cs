@@ -1,5 +1,6 @@
 using drarolix.Helpers.Validations;
 using drarolix.Models.Base;
+using drarolix.Models.Request;
 using drarolix.Models.Response;
 using drarolix.Services;
 using System;
@@ -12,7 +13,7 @@ namespace drarolix.ViewModels
 {
     /// <summary>
     /// View model for paying a loan from a savings account whose type allows loan payment; the save
-    /// path only validates and sends no payment request.
+    /// path validates the form and sends the payment request.
     /// </summary>
     public class LoanPaymentViewModel : BaseViewModel<LoanOperationItem>
     {
@@ -352,7 +353,22 @@ namespace drarolix.ViewModels
             if (!ValidateFromSelectedAccount() | !ValidateDescription() | !ValidateAmount())
             {
                 IsBusy = false;
+                return;
             }
+
+            var response = await _ApiDataService.LoanOperationActions(new LoanTransactionAppRequest
+            {
+                Action = LoanAction.ProcessLoanPayment,
+                LoanOperation_AppId = Loan?.LoanOperation_AppId,
+                SAV_SavingsAccount_Id = FromSavingSelected.SAV_SavingsAccount_Id,
+                Amount = Amount.Value,
+                Description = Description.Value,
+                PaymentMode = SelectedLoanPaymentItem.Key
+            });
+            IsBusy = false;
+            await ShowMessageAsync(response?.SessionTag, true);
+            if (response?.SessionTag?.IsSuccessFull == true)
+                await CancelTapCommandAsync();
         }
 
 

@@ -3,9 +3,11 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
+using drarolix.Controls;
 using drarolix.DataBase;
 using drarolix.Models.Base;
 using drarolix.Services;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
 namespace drarolix.ViewModels
@@ -25,7 +27,7 @@ namespace drarolix.ViewModels
             TapCommand = new Command<SavingsAccountItem>(async obj => await TapCommandAsync(obj));
             SearchCommand = new Command<string>(filter => SavingsAccounts = new ObservableCollection<SavingsAccountItem>(
                 _OriginalList.Where(x => string.IsNullOrEmpty(filter) || (x.SavingsAccount_Number ?? "").Contains(filter))));
-            CancelCommand = new Command(async () => await NavService.GoBackModal());
+            CancelCommand = new Command(async () => await CloseAsync());
         }
 
         public Command TapCommand { get; }
@@ -61,7 +63,17 @@ namespace drarolix.ViewModels
                     SendToOpener<ServiceMultiplePaymentFavoritePaymentViewModel>(obj);
                     break;
             }
+            await CloseAsync();
+        }
+
+        /// <summary>
+        /// Closes the modal and the clear layer that the opening page pushed under it.
+        /// </summary>
+        private async Task CloseAsync()
+        {
             await NavService.GoBackModal();
+            if (PopupNavigation.Instance.PopupStack.LastOrDefault() is ClosePopupControl)
+                await PopupNavigation.Instance.PopAsync();
         }
 
         /// <summary>

@@ -45,6 +45,12 @@ namespace drarolix.ViewModels
             CalculateLoanMonthlyPaymentCommand = new Command(async () => await CalculateLoanPaymentAsync());
             ProcessPaymentTapCommand = new Command(async () => await ProcessPaymentAsync());
             FromSelectedAccountID.Validations.Add(new IsNotNullOrEmptyRule<int?> { ValidationMessage = "Cuenta Requerida" });
+            // A quota holds for the term it was calculated for; another term needs it calculated again.
+            LoanTermPeriodicity.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(LoanTermPeriodicity.Value))
+                    LoanPaymentPeriodicity = 0;
+            };
             MessagingCenter.Subscribe<ServiceMultiplePaymentFavoritePaymentViewModel, SavingsAccountItem>(this, "SavingSelection", (sender, obj) => FromSavingSelected = obj, this);
         }
 

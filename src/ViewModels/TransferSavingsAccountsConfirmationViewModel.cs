@@ -38,7 +38,8 @@ namespace drarolix.ViewModels
         }
 
         /// <summary>
-        /// Moves the money and shows the answer; once done, it goes back to the form.
+        /// Moves the money and shows the answer; once done, it goes back to the form, which loads
+        /// the accounts again.
         /// </summary>
         private async Task ConfirmAsync()
         {
@@ -49,7 +50,12 @@ namespace drarolix.ViewModels
             IsBusy = false;
             await ShowMessageAsync(answer, true);
             if (answer?.IsSuccessFull == true)
+            {
                 await NavService.GoBack();
+                var form = NavService.GetPreviousViewModelModal<TransferSavingsAccountsViewModel>();
+                if (form != null)
+                    await form.Init();
+            }
         }
 
         /// <summary>

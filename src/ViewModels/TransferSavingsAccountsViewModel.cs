@@ -145,6 +145,9 @@ namespace drarolix.ViewModels
                 return;
             }
             SavingsAccounts = response.Savings ?? new List<SavingsAccountItem>();
+            // After a transfer the chosen accounts show what the server now holds.
+            FromSavingSelected = SavingsAccounts.FirstOrDefault(x => x.SAV_SavingsAccount_Id == FromSavingSelected?.SAV_SavingsAccount_Id);
+            ToSavingSelected = SavingsAccounts.FirstOrDefault(x => x.SAV_SavingsAccount_Id == ToSavingSelected?.SAV_SavingsAccount_Id);
             IsButtonEnabled = true;
         }
 

@@ -1,5 +1,6 @@
-// Stand-in for the cooperative's back end: the menus by category (the LOAN menu of the loans home)
-// and the loans a loan application may refund (jobs 15 and 17).
+// Stand-in for the cooperative's back end: the menus by category (the LOAN menu of the loans home),
+// the payment of a loan from a savings account and the loans a loan application may refund (jobs 15
+// to 17).
 using drarolix.Models.Base;
 using drarolix.Models.Request;
 using drarolix.Models.Response;
@@ -42,6 +43,35 @@ namespace Backend
             return request.Category != null && MenuCategories.TryGetValue(request.Category, out var category)
                 ? Ok(new MenuAppCategoriesResponse { Category = category })
                 : Fail<MenuAppCategoriesResponse>("La categoría de menú no existe.");
+        }
+
+        /// <summary>The loan operations by action; a payment takes the amount from the savings account and lowers what is owed.</summary>
+        public LoansAppResponse LoanOperationActions(LoanTransactionAppRequest request)
+        {
+            if (request.Action != LoanAction.ProcessLoanPayment)
+            {
+                return Fail<LoansAppResponse>("Acción no válida.");
+            }
+            var missing = Missing<LoansAppResponse>(("Operación", request.LoanOperation_AppId), ("Cuenta", request.SAV_SavingsAccount_Id), ("Descripción", request.Description));
+            if (missing != null)
+            {
+                return missing;
+            }
+            var account = SavingsAccounts.FirstOrDefault(a => a.SAV_SavingsAccount_Id == request.SAV_SavingsAccount_Id);
+            var refusal = !LoanBalances.TryGetValue(request.LoanOperation_AppId, out var balance) ? "La operación de crédito no existe."
+                : account == null ? "La cuenta de ahorros no existe."
+                : request.Amount <= 0 || request.Amount > account.SavingsAccount_AvailableBalance ? "El monto debe ser positivo y no superar el saldo disponible de la cuenta."
+                : null;
+            if (refusal != null)
+            {
+                return Fail<LoansAppResponse>(refusal);
+            }
+            account.SavingsAccount_AvailableBalance -= request.Amount;
+            account.SavingsAccount_CapitalBalance -= request.Amount;
+            LoanBalances[request.LoanOperation_AppId] = balance - request.Amount;
+            var response = Ok(new LoansAppResponse());
+            response.SessionTag.Message = $"Pago de {request.Amount:N2} a la operación {request.LoanOperation_AppId} realizado.";
+            return response;
         }
 
         public BaseAppResponse UpdateLoanaRefund(UpdateLoanPaymentAppRequest request)

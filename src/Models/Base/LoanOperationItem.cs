@@ -2,5 +2,6 @@ namespace drarolix.Models.Base
 {
     public class LoanOperationItem
     {
+        public string LoanOperation_AppId { get; set; }
     }
 }
