@@ -90,14 +90,12 @@ namespace drarolix.Tests
         }
 
         [Fact]
-        public async Task CountrySelection_SearchesCodeAndNameAndSendsTheCountryToTheProfile()
+        public async Task CountrySelection_SearchesCodeAndNameAndTheProfileShowsTheCountry()
         {
             await using var phone = await SignedIn();
             await Phone.Open<ProfileViewModel>();
             var profile = (ProfileViewModel)(await phone.Shows<ProfilePage>()).BindingContext;
-            CountryItem chosen = null;
-            MessagingCenter.Subscribe<ProfileViewModel, CountryItem>(this, "CountrySelection", (sender, country) => chosen = country, profile);
-            await OpenModal<CountrySelectionViewModel, List<CountryItem>>(phone.Server.Countries.ToList());
+            await Phone.Tap(profile.CountrySelectionCommand);
             var modal = await ViewModel<CountrySelectionPage, CountrySelectionViewModel>(phone);
 
             await Phone.Tap(modal.CountrySearchCommand, "PA");
@@ -107,8 +105,7 @@ namespace drarolix.Tests
             await Phone.Tap(modal.CountryTapCommand, modal.Countries[0]);
 
             await phone.Shows<ProfilePage>();
-            Assert.Equal(3, chosen.SYS_Country_Id);
-            MessagingCenter.Unsubscribe<ProfileViewModel, CountryItem>(this, "CountrySelection");
+            Assert.Equal("Nicaragua", profile.CountrySelected.Country_Name);
         }
 
         [Fact]

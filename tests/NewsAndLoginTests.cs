@@ -59,13 +59,14 @@ namespace drarolix.Tests
         }
 
         [Fact]
-        public async Task NewsList_SplitsCarouselAndList_TapAndViewOpenTheDetail()
+        public async Task NewsList_FromTheMenuSplitsCarouselAndList_TapAndViewOpenTheDetail()
         {
             await using var phone = await Phone.StartAsync();
             await phone.Shows<NewsCarouselPage>();
-            var news = await Device.InvokeOnMainThreadAsync(() => App.Container.Resolve<NewsViewModel1>());
-
-            await Device.InvokeOnMainThreadAsync(news.Init);
+            await Phone.Tap(Menu(phone).MenuCommand, nameof(NewsViewModel1));
+            var page = await phone.Shows<NewsPage>();
+            var news = (NewsViewModel1)page.BindingContext;
+            await Phone.WaitFor(() => news.IsLoaded, "the news");
 
             Assert.Equal(new[] { 11, 12 }, news.CarouselNews.Select(n => n.APP_ERPApplicationNews_Id));
             Assert.Equal(13, news.ListNews.Single().APP_ERPApplicationNews_Id);

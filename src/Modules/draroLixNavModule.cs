@@ -51,6 +51,7 @@ namespace drarolix.Modules
             // model left unmapped here has no page to open.
             navService.RegisterViewMapping(typeof(NewsCarouselViewModel), typeof(NewsCarouselPage));
             navService.RegisterViewMapping(typeof(DetailNewsViewModel), typeof(NewsItemDetailPage));
+            navService.RegisterViewMapping(typeof(NewsViewModel1), typeof(NewsPage));
 
             // Logon
             navService.RegisterViewMapping(typeof(LoginViewModel), typeof(LoginPage));

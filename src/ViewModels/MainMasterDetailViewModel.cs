@@ -33,6 +33,7 @@ namespace drarolix.ViewModels
             if (signedIn)
                 AddItem("Inicio", nameof(HomeViewModel));
             AddItem("Noticias", nameof(NewsCarouselViewModel));
+            AddItem("Lista de Noticias", nameof(NewsViewModel1));
             AddItem(signedIn ? "Cerrar Sesión" : "Iniciar Sesión", signedIn ? nameof(LogOutViewModel) : nameof(LoginViewModel));
             AddItem("Acerca de", nameof(AboutViewModel));
             return Task.CompletedTask;
@@ -52,6 +53,9 @@ namespace drarolix.ViewModels
                     break;
                 case nameof(NewsCarouselViewModel):
                     await NavigateTo<NewsCarouselViewModel>();
+                    break;
+                case nameof(NewsViewModel1):
+                    await NavigateTo<NewsViewModel1>();
                     break;
                 case nameof(LoginViewModel):
                     await NavigateTo<LoginViewModel>();

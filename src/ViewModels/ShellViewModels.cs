@@ -116,12 +116,6 @@ namespace drarolix.ViewModels
             : base(navService, analyticsService, dialogs, dbPathService, data) { }
     }
 
-    public class ProfileViewModel : BaseViewModel
-    {
-        public ProfileViewModel(INavService navService, IAnalyticsService analyticsService, IUserDialogs dialogs, IPathService dbPathService, AppData data)
-            : base(navService, analyticsService, dialogs, dbPathService, data) { }
-    }
-
     public class SavingsAccountsViewModel : BaseViewModel
     {
         public SavingsAccountsViewModel(INavService navService, IAnalyticsService analyticsService, IUserDialogs dialogs, IPathService dbPathService, AppData data)

@@ -22,7 +22,6 @@ namespace drarolix.Views
     public class DeductionsDetailPage : ContentPage { }
     public class DividendsProcessPage : ContentPage { }
     public class DividendsDetailPageZALLABEX : ContentPage { }
-    public class ProfilePage : ContentPage { }
     public class SavingsAccountsPage : ContentPage { }
     public class SavingsAccountDetailPage : ContentPage { }
     public class NewSavingsAccountPage : ContentPage { }
