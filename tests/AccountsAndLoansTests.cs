@@ -123,8 +123,8 @@ namespace drarolix.Tests
             await Device.InvokeOnMainThreadAsync(() => vm.Init(category));
             Assert.Equal(3, vm.CommercialAgreementsCoupons.Count);
 
-            await Device.InvokeOnMainThreadAsync(() => vm.SelectedItem = lenses);
-            await Phone.Tap(vm.ViewMoreInfoCommand);
+            var coupons = (CollectionView)((StackLayout)((ContentPage)phone.Current).Content).Children[1];
+            await Device.InvokeOnMainThreadAsync(() => coupons.SelectedItem = lenses);
             var popup = await Phone.WaitFor(() => PopupNavigation.Instance.PopupStack.OfType<CommercialAgreementCouponInfoPage>().FirstOrDefault(), "the info popup");
             Assert.Same(vm, popup.BindingContext);
             Assert.Equal(("Presentar carné de asociado.", "Un cupón por asociado al mes.", true, true, true),
@@ -137,6 +137,8 @@ namespace drarolix.Tests
             Assert.Equal("ventas@vision.example", Email.Composed[0].To.Single());
             await Phone.Tap(vm.CloseAdditionalInfoCommand);
             await Phone.WaitFor(() => PopupNavigation.Instance.PopupStack.Count == 0, "the popup closed");
+            await Device.InvokeOnMainThreadAsync(() => coupons.SelectedItem = lenses);
+            await Phone.WaitFor(() => PopupNavigation.Instance.PopupStack.Count == 1, "the same coupon opened again");
         }
 
         [Fact]
@@ -182,7 +184,7 @@ namespace drarolix.Tests
 
             await phone.Shows<CustomerBeneficiaryPage>();
             var saved = await Phone.WaitFor(() => list.CUSTBeneficiaryItem.FirstOrDefault(b => b.Person_FullName == "Sofía Rojas Mora"), "the new beneficiary");
-            Assert.Equal((31, 2, 1, 1001), (saved.Beneficiary_Relationship, saved.CUST_BeneficiaryType_Id, saved.Beneficiary_Active, saved.CUST_Customer_Id));
+            Assert.Equal((31, 2, 1, 1001, 7), (saved.Beneficiary_Relationship, saved.CUST_BeneficiaryType_Id, saved.Beneficiary_Active, saved.CUST_Customer_Id, phone.Server.Beneficiaries.Last().Audit_User));
         }
 
         [Fact]

@@ -161,7 +161,7 @@ namespace drarolix.Tests
         }
 
         [Fact]
-        public async Task DividendsDetail_ShowsTheProcessFiguresAndMonths()
+        public async Task DividendsDetail_ShowsTheProcessFiguresAndMonthsAndTheRefusalOfAnUnknownProcess()
         {
             await using var phone = await SignedIn();
             await Phone.Open<DividendsDetailViewModel, int>(7);
@@ -170,6 +170,9 @@ namespace drarolix.Tests
             Assert.Equal(("Excedentes 2025", 1, 150000m, 103500m, 53500m), (detail.DividendProcess.DividendProcess_Name,
                 detail.DividendProcess.DividendOnlineServiceDefinition_ShowCalculationDetail, detail.GeneralInfo.Excedente, detail.GeneralInfo.ExcedenteNeto, detail.GeneralInfo.LiquidacionCHK));
             Assert.Equal(51500m, detail.CustomerDividendsDetail[2].MonthlyDistribution_DividendsAmount);
+
+            await Phone.Open<DividendsDetailViewModel, int>(99);
+            await Phone.Alert("El proceso de excedentes no existe.");
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using Acr.UserDialogs;
 using drarolix.DataBase;
 using drarolix.Models.Base;
 using drarolix.Models.Request;
+using drarolix.Models.Response;
 using drarolix.Services;
 using System;
 using System.Collections.Generic;
@@ -55,11 +56,12 @@ namespace drarolix.ViewModels
         public async Task GetData(int dividendId)
         {
             IsBusy = true;
+            DividendsAppResponse general = null;
             try
             {
                 var processes = await _ApiDataService.GetCustomerDividends(new BaseRequest());
                 DividendProcess = processes?.Dividends?.FirstOrDefault(x => x.DIV_DividendProcess_Id == dividendId);
-                var general = await _ApiDataService.GetDividendsGeneralInfo(new DividendsAppRequest { ID = dividendId });
+                general = await _ApiDataService.GetDividendsGeneralInfo(new DividendsAppRequest { ID = dividendId });
                 GeneralInfo = general?.GeneralInfo;
                 var detail = await _ApiDataService.GetCustomerDividendsDetailInfo(new DividendsAppRequest { ID = dividendId });
                 CustomerDividendsDetail = detail?.DividendsDetail ?? new List<DividendDetailItem>();
@@ -72,6 +74,9 @@ namespace drarolix.ViewModels
                 UpdateView();
             else
                 IsBusy = false;
+            // A process the server refuses shows its message.
+            if (general?.SessionTag?.IsSuccessFull != true)
+                await ShowMessageAsync(general?.SessionTag);
         }
     }
 }

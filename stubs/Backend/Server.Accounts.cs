@@ -194,7 +194,6 @@ namespace Backend
                 return Fail<CustomerBeneficiaryAppResponse>("El beneficiario fue modificado por otro usuario; vuelva a cargarlo.");
             }
             data.CUST_Beneficiary_Id = create ? Beneficiaries.Select(b => b.CUST_Beneficiary_Id ?? 0).DefaultIfEmpty().Max() + 1 : old.CUST_Beneficiary_Id;
-            data.CUST_Customer_Id = Caller.CustomerId;
             data.RowVersionId = new[] { (byte)((old?.RowVersionId?.FirstOrDefault() ?? 0) + 1) };
             Beneficiaries.Remove(old);
             Beneficiaries.Add(data);

@@ -32,7 +32,7 @@ namespace Backend
 
         public List<APP_Parameter> Parameters { get; } = new List<APP_Parameter>
         {
-            new APP_Parameter { Parameter_KeyWord = "Parameters_FacebookPage", Parameter_Value = "https://social.example/cooperativa" },
+            new APP_Parameter { Parameter_KeyWord = "Parameters_FacebookPage", Parameter_Value = "104512398765432" },
             new APP_Parameter { Parameter_KeyWord = "Parameters_WebChatPage", Parameter_Value = "https://chat.example/cooperativa" },
             new APP_Parameter { Parameter_KeyWord = "Parameters_WebPage", Parameter_Value = "https://www.example/cooperativa" },
             new APP_Parameter { Parameter_KeyWord = "Parameters_WhatsAppNumber", Parameter_Value = "50688887777" },

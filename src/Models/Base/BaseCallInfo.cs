@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using drarolix.Helpers;
 using Xamarin.Essentials;
 
 namespace drarolix.Models.Base
@@ -8,6 +9,9 @@ namespace drarolix.Models.Base
         public BaseCallInfo()
         {
             Platform = DeviceInfo.Manufacturer == "HUAWEI" ? "HUAWEI" : DeviceInfo.Platform.ToString();
+            // The signed-in session's ids, so a request carries them from the moment it is built.
+            CustomerID = Settings.ApiCustomerID;
+            UserID = App.Container?.Resolve<AppData>()?.UserInfo?.UserID ?? 0;
         }
 
         public bool IsSuccessFull { get; set; }
