@@ -229,6 +229,7 @@ namespace drarolix.Tests
 
             await Phone.Tap(vm.MenuButtonCommand, "LOANPAY");
             await Phone.Alert("Los pagos se reciben de 6:00 a 22:00.");
+            await Phone.WaitFor(() => !vm.IsBusy, "the alert closed");
             await Phone.Tap(vm.MenuButtonCommand, "VIEWLOANS");
             await phone.Shows<LoanOperationsPage>();
         }
