@@ -290,7 +290,29 @@ namespace drarolix.Tests
             await Phone.Tap(vm.SaveTapCommand);
             await Phone.Alert("a la operación OP-2024-0101");
             await phone.Shows<HomePage>();
-            Assert.Equal((1000m, 600m), (phone.Server.SavingsAccounts[1].SavingsAccount_AvailableBalance, phone.Server.LoanBalances["OP-2024-0101"]));
+            Assert.Equal((915m, 515m), (phone.Server.SavingsAccounts[1].SavingsAccount_AvailableBalance, phone.Server.LoanBalances["OP-2024-0101"]));
+        }
+
+        [Fact]
+        public async Task LoanPayment_WithoutAdditionalAmortizationPaysTheInstallmentAloneEvenWithAnAmountLeftTyped()
+        {
+            await using var phone = await SignedIn();
+            await OpenModal<LoanPaymentViewModel, LoanOperationItem>(new LoanOperationItem { LoanOperation_AppId = "OP-2025-0230" });
+            var vm = await ViewModel<LoanPaymentPage, LoanPaymentViewModel>(phone);
+            await Phone.WaitFor(() => vm.IsButtonEnabled, "the accounts loaded");
+            await Device.InvokeOnMainThreadAsync(() =>
+            {
+                vm.FromSavingSelected = vm.FromSavingsAccount[0];
+                vm.IsAdditionalAmortizationAmount = true;
+                vm.Amount.Value = 200m;
+                vm.IsAdditionalAmortizationAmount = false;
+                vm.Description.Value = "Cuota de diciembre";
+                vm.SelectedLoanPaymentItem = vm.LoanPaymentModes[0];
+            });
+            await Phone.Tap(vm.SaveTapCommand);
+            await Phone.Alert("Pago de 150.00");
+            await phone.Shows<HomePage>();
+            Assert.Equal((100m, 2350m), (phone.Server.SavingsAccounts[0].SavingsAccount_AvailableBalance, phone.Server.LoanBalances["OP-2025-0230"]));
         }
 
         [Fact]

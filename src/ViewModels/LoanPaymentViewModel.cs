@@ -361,6 +361,7 @@ namespace drarolix.ViewModels
                 Action = LoanAction.ProcessLoanPayment,
                 LoanOperation_AppId = Loan?.LoanOperation_AppId,
                 SAV_SavingsAccount_Id = FromSavingSelected.SAV_SavingsAccount_Id,
+                IsAdditionalAmortizationAmount = IsAdditionalAmortizationAmount,
                 Amount = Amount.Value,
                 Description = Description.Value,
                 PaymentMode = SelectedLoanPaymentItem.Key

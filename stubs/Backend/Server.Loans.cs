@@ -45,7 +45,7 @@ namespace Backend
                 : Fail<MenuAppCategoriesResponse>("La categoría de menú no existe.");
         }
 
-        /// <summary>The loan operations by action; a payment takes the amount from the savings account and lowers what is owed.</summary>
+        /// <summary>The loan operations by action; a payment takes the installment, and the additional amount when asked, from the savings account and lowers what is owed.</summary>
         public LoansAppResponse LoanOperationActions(LoanTransactionAppRequest request)
         {
             if (request.Action != LoanAction.ProcessLoanPayment)
@@ -57,20 +57,22 @@ namespace Backend
             {
                 return missing;
             }
+            // The regular installment is always paid; the amount only on top of it when an additional amortization is asked.
             var account = SavingsAccounts.FirstOrDefault(a => a.SAV_SavingsAccount_Id == request.SAV_SavingsAccount_Id);
+            var total = LoanInstallments.GetValueOrDefault(request.LoanOperation_AppId) + (request.IsAdditionalAmortizationAmount ? request.Amount : 0);
             var refusal = !LoanBalances.TryGetValue(request.LoanOperation_AppId, out var balance) ? "La operación de crédito no existe."
                 : account == null ? "La cuenta de ahorros no existe."
-                : request.Amount <= 0 || request.Amount > account.SavingsAccount_AvailableBalance ? "El monto debe ser positivo y no superar el saldo disponible de la cuenta."
+                : request.IsAdditionalAmortizationAmount && request.Amount <= 0 || total > account.SavingsAccount_AvailableBalance ? "El monto debe ser positivo y no superar el saldo disponible de la cuenta."
                 : null;
             if (refusal != null)
             {
                 return Fail<LoansAppResponse>(refusal);
             }
-            account.SavingsAccount_AvailableBalance -= request.Amount;
-            account.SavingsAccount_CapitalBalance -= request.Amount;
-            LoanBalances[request.LoanOperation_AppId] = balance - request.Amount;
+            account.SavingsAccount_AvailableBalance -= total;
+            account.SavingsAccount_CapitalBalance -= total;
+            LoanBalances[request.LoanOperation_AppId] = balance - total;
             var response = Ok(new LoansAppResponse());
-            response.SessionTag.Message = $"Pago de {request.Amount:N2} a la operación {request.LoanOperation_AppId} realizado.";
+            response.SessionTag.Message = $"Pago de {total:N2} a la operación {request.LoanOperation_AppId} realizado.";
             return response;
         }
 

@@ -26,6 +26,14 @@ namespace Backend
             { "OP-2025-0412", 1200m },
         };
 
+        /// <summary>The regular installment of each loan, by operation.</summary>
+        public Dictionary<string, decimal> LoanInstallments { get; } = new Dictionary<string, decimal>
+        {
+            { "OP-2024-0101", 85m },
+            { "OP-2025-0230", 150m },
+            { "OP-2025-0412", 110m },
+        };
+
         public List<PaymentModeItem> PaymentModes { get; } = new List<PaymentModeItem>
         {
             new PaymentModeItem { PaymentMode_Code = "TRF", PaymentMode_Name = "Transferencia Bancaria", PaymentMode_RequiresBankingAccount = true },
