@@ -68,8 +68,7 @@ namespace Backend
             {
                 return Fail<LoansAppResponse>(refusal);
             }
-            account.SavingsAccount_AvailableBalance -= total;
-            account.SavingsAccount_CapitalBalance -= total;
+            Debit(account, total);
             LoanBalances[request.LoanOperation_AppId] = balance - total;
             var response = Ok(new LoansAppResponse());
             response.SessionTag.Message = $"Pago de {total:N2} a la operación {request.LoanOperation_AppId} realizado.";

@@ -189,8 +189,7 @@ namespace Backend
                 {
                     return Fail<PublicServicePaymentAppResponse>(account == null ? "La cuenta de ahorros no existe." : "La cuenta de ahorros no tiene saldo disponible suficiente.");
                 }
-                account.SavingsAccount_AvailableBalance -= request.Amount;
-                account.SavingsAccount_CapitalBalance -= request.Amount;
+                Debit(account, request.Amount);
             }
             else
             {
@@ -225,8 +224,7 @@ namespace Backend
             {
                 return Fail<BaseAppResponse>(refusal);
             }
-            from.SavingsAccount_AvailableBalance -= request.Amount;
-            from.SavingsAccount_CapitalBalance -= request.Amount;
+            Debit(from, request.Amount);
             from.SavingsAccount_InterestBalance -= request.InterestAmount;
             to.SavingsAccount_AvailableBalance += request.Amount;
             to.SavingsAccount_CapitalBalance += request.Amount;
@@ -245,8 +243,7 @@ namespace Backend
             {
                 return Fail<WithdrawalAccountAppResponse>(account == null ? "La cuenta de ahorros no existe." : "El monto y la comisión deben ser positivos y no superar el saldo disponible.");
             }
-            account.SavingsAccount_AvailableBalance -= total;
-            account.SavingsAccount_CapitalBalance -= total;
+            Debit(account, total);
             var response = Ok(new WithdrawalAccountAppResponse());
             response.SessionTag.Message = $"Retiro de {request.Amount:N2} de {account.SavingsAccount_Number} realizado.";
             return response;
@@ -266,6 +263,13 @@ namespace Backend
         }
 
         /// <summary>The fixed monthly quota that pays the principal at the annual rate over the months.</summary>
+        /// <summary>Takes the amount out of the account's available and capital balances.</summary>
+        private static void Debit(SavingsAccountItem account, decimal amount)
+        {
+            account.SavingsAccount_AvailableBalance -= amount;
+            account.SavingsAccount_CapitalBalance -= amount;
+        }
+
         private static decimal Quota(decimal principal, decimal annualRate, int months)
         {
             var rate = (double)annualRate / 12;
