@@ -81,7 +81,7 @@ namespace drarolix.Tests
             Assert.Equal("CR21015201001034567890", modal.BankingAccounts.Single().BankingAccount_Number);
             await Phone.Tap(modal.SearchCommand, "4066");
             Assert.Equal("Banco Nacional", modal.BankingAccounts.Single().FinancialInstitution_Name);
-            await Phone.Tap(modal.SearchCommand, "");
+            await Phone.Tap(modal.SearchCommand, null);
             Assert.Equal(2, modal.BankingAccounts.Count);
 
             await Phone.Tap(modal.TapCommand, modal.BankingAccounts[1]);
@@ -97,9 +97,12 @@ namespace drarolix.Tests
             var profile = (ProfileViewModel)(await phone.Shows<ProfilePage>()).BindingContext;
             await Phone.Tap(profile.CountrySelectionCommand);
             var modal = await ViewModel<CountrySelectionPage, CountrySelectionViewModel>(phone);
+            var all = await Phone.WaitFor(() => modal.Countries.Count, "the countries");
 
             await Phone.Tap(modal.CountrySearchCommand, "PA");
             Assert.Equal("Panamá", modal.Countries.Single().Country_Name);
+            await Phone.Tap(modal.CountrySearchCommand, null);
+            Assert.Equal(all, modal.Countries.Count);
             await Phone.Tap(modal.CountrySearchCommand, "Nicar");
             Assert.Equal("NI", modal.Countries.Single().Country_Code);
             await Phone.Tap(modal.CountryTapCommand, modal.Countries[0]);
@@ -148,6 +151,8 @@ namespace drarolix.Tests
             await Phone.Open<CommercialAgreementViewModel, CommercialAgreementCategoryType>(new CommercialAgreementCategoryType { DRAROLIX_CommercialAgreementCategoryType_Id = 1 });
             var vm = await ViewModel<CommercialAgreementPage, CommercialAgreementViewModel>(phone);
             await Phone.WaitFor(() => vm.CommercialAgreementsCoupons.Count == 3, "the coupons");
+            await Phone.Tap(vm.SearchCommand);
+            Assert.Equal(3, vm.CommercialAgreementsCoupons.Count);
 
             async Task<string[]> Search(string text)
             {
@@ -200,8 +205,8 @@ namespace drarolix.Tests
             await Device.InvokeOnMainThreadAsync(() => create.Person_IdNumber = "1");
             await Phone.Tap(create.SaveCommand);
             await Phone.Alert("Nombre es requerido");
-            await Phone.Alert("Tipo beneficiario es requerido");
             await Phone.WaitFor(() => !create.IsBusy, "the validation done");
+            Assert.DoesNotContain(PhonePlatform.Alerts, a => a.Message == "Tipo beneficiario es requerido");
             await Device.InvokeOnMainThreadAsync(() => create.Person_FullName = "Ana");
             await Phone.Tap(create.SaveCommand);
             await Phone.Alert("Tipo de realacion Genéro es requerido");
@@ -217,6 +222,15 @@ namespace drarolix.Tests
             await phone.Shows<CustomerBeneficiaryPage>();
             await Phone.WaitFor(() => list.CUSTBeneficiaryItem.Any(b => b.CUST_Beneficiary_Id == 2 && b.Person_Address == "Heredia centro"), "the updated beneficiary");
             Assert.Equal(2, phone.Server.Beneficiaries.Count);
+
+            await phone.StopBackendAsync();
+            await Phone.Tap(list.AddNewChildrenCommand);
+            var offline = await ViewModel<CustomerBeneficiaryEditPage, CustomerBeneficiaryEditionViewModel>(phone);
+            await Phone.Alert("Ocurrió un problema");
+            await Device.InvokeOnMainThreadAsync(() => { offline.Person_FullName = "Ana"; offline.Person_IdNumber = "1"; });
+            await Phone.Tap(offline.SaveCommand);
+            await Phone.WaitFor(() => PhonePlatform.Alerts.Count(a => a.Message == "Tipo de realacion Genéro es requerido") == 2, "the relationship required again");
+            Assert.Empty(PhonePlatform.Errors);
         }
 
         [Fact]
@@ -329,6 +343,12 @@ namespace drarolix.Tests
             phone.Server.SavingsAccountTypes[0].SavingsOnlineServiceDefinition_AllowLoanPaymentWithSavings = 0;
             await Phone.Open<LoanPaymentViewModel, LoanOperationItem>(new LoanOperationItem());
             await Phone.Alert("No hay cuenta de ahorros que permitan pago");
+
+            await Device.InvokeOnMainThreadAsync(() => { vm.FromSavingSelected = vm.FromSavingsAccount[0]; vm.Description.Value = "Cuota"; vm.SelectedLoanPaymentItem = vm.LoanPaymentModes[0]; });
+            await phone.StopBackendAsync();
+            await Phone.Tap(vm.SaveTapCommand);
+            await Phone.Alert("Ocurrió un problema");
+            await Phone.WaitFor(() => !vm.IsBusy, "the form freed after the failed payment");
         }
 
         [Fact]
@@ -344,15 +364,18 @@ namespace drarolix.Tests
 
             await Phone.Tap(modal.SearchCommand, "Vivienda");
             Assert.Equal("OP-2025-0230", modal.LoanRefundList.Single().LoanOperation_AppId);
+            await Phone.Tap(modal.SearchCommand, null);
+            Assert.Equal(3, modal.LoanRefundList.Count);
             await Phone.Tap(modal.SearchCommand, "OP-2025");
             await Phone.Tap(modal.UpdateCommand);
             await Phone.Alert("Debe seleccionar una operación");
 
             await Device.InvokeOnMainThreadAsync(() => modal.LoanRefundList[1].IsChecked = true);
+            await Phone.Tap(modal.SearchCommand, "Vivienda");
             await Phone.Tap(modal.UpdateCommand);
             await phone.Shows<LoanaApplicationRequestPage>();
             Assert.Equal(new[] { "OP-2025-0412" }, phone.Server.LoanApplicationRefunds[77]);
-            Assert.Equal(new[] { false, true }, request.LoanRefundList.Select(l => l.IsChecked));
+            Assert.Equal(new[] { false, false, true }, request.LoanRefundList.Select(l => l.IsChecked));
         }
 
         private static async Task<Phone> SignedIn(Action<Backend.Server> seed = null)

@@ -121,6 +121,9 @@ namespace drarolix.Tests
             return Device.InvokeOnMainThreadAsync(() => App.Container.Resolve<INavService>().NavigateTo<TViewModel, TParameter>(parameter));
         }
 
+        /// <summary>Takes the back end down, as a lost connection does.</summary>
+        public Task StopBackendAsync() => _web.StopAsync();
+
         public async ValueTask DisposeAsync()
         {
             if (_web != null)

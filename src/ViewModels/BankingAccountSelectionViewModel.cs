@@ -65,11 +65,12 @@ namespace drarolix.ViewModels
 
         /// <summary>
         /// Filters the full list kept from Init, not the currently shown list, so widening the
-        /// filter brings items back. Contains is case-sensitive and needs a non-null filter, number
-        /// and institution name.
+        /// filter brings items back. Contains is case-sensitive and needs a non-null number and
+        /// institution name; a missing filter shows the whole list.
         /// </summary>
         private async Task SearchCommandAsync(string filter)
         {
+            filter = filter ?? string.Empty;
             var filteredResult = _OriginalList.Where(x=>x.BankingAccount_Number.Contains(filter) || x.FinancialInstitution_Name.Contains(filter));
             BankingAccounts = new System.Collections.ObjectModel.ObservableCollection<BankingAccountItem>(filteredResult);
         }

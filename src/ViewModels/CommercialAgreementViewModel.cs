@@ -24,7 +24,7 @@ namespace drarolix.ViewModels
     {
         #region Propiedades
 
-        private string _SearchValue;
+        private string _SearchValue = string.Empty;
         public string SearchValue
         {
             get

@@ -69,8 +69,9 @@ namespace drarolix.ViewModels
         }
         private async Task CountrySearchCommandAsync(string filter)
         {
-            // Case-sensitive substring match on code or name, always from the full list, so
-            // clearing the filter only works if the passed string is empty.
+            // Case-sensitive substring match on code or name, always from the full list; an empty
+            // or missing filter shows the whole list.
+            filter = filter ?? string.Empty;
             var query = _OriginalList.Where(x => x.Country_Code.Contains(filter) || x.Country_Name.Contains(filter));
             this.Countries = new ObservableCollection<CountryItem>(query);
 

@@ -259,20 +259,19 @@ namespace drarolix.ViewModels
                 Beneficiary_AdministratorPhone = parameter.Beneficiary_AdministratorPhone;                
                 // Matches by server type id, which is why the type list stores that id in
                 // DATA_ListValues_Id. If the lists failed to load or the id is absent, this yields
-                // null, and a later save dereferences the null selection.
+                // null, which validation treats as nothing chosen.
                 SelectedBeneficiaryType = CUST_BeneficiaryType_Id.Where(x => x.DATA_ListValues_Id == parameter.CUST_BeneficiaryType_Id).FirstOrDefault();
-                // Same lookup for relationship; a null result here also breaks validation and
-                // save, which read DATA_ListValues_Id without a null check.
+                // Same lookup for relationship; a null result is also treated as nothing chosen.
                 SelectedRelationshipTypes = RelationshipType.Where(x => x.DATA_ListValues_Id == parameter.Beneficiary_Relationship).FirstOrDefault();
             }
             else
             {
                 Beneficiary = null;
-                // Index 0 exists only because LoadParamsAsync inserted the placeholder; if loading
-                // failed the list is empty and this indexer throws.
-                SelectedRelationshipTypes = RelationshipType[0];                
+                // The first item is the placeholder LoadParamsAsync inserted; if loading failed the
+                // lists are empty and nothing is selected.
+                SelectedRelationshipTypes = RelationshipType.FirstOrDefault();                
                 CUST_Beneficiary_Id = 0;
-                SelectedBeneficiaryType = CUST_BeneficiaryType_Id[0];
+                SelectedBeneficiaryType = CUST_BeneficiaryType_Id.FirstOrDefault();
                 Beneficiary_Active = 1;
             }
 
@@ -492,9 +491,8 @@ namespace drarolix.ViewModels
                 await ShowMessageAsync(beneficiaryChildrenAppResponse?.SessionTag, false);
         }
         /// <summary>
-        /// Shows at most one alert for name, ID and relationship in that order, since each checks
-        /// vlbIsValid first. The type check has no such guard, so it can add a second alert after
-        /// an earlier failure.
+        /// Shows at most one alert for name, ID, relationship and type in that order, since each
+        /// checks vlbIsValid first.
         /// </summary>
         async Task<bool> ValidateDataAsync()
         {
@@ -509,14 +507,13 @@ namespace drarolix.ViewModels
                 vlbIsValid = false;
                 await Dialogs.AlertAsync("Cédula es requerido");
             }
-            // Id 0 means the placeholder is still selected; a null selection would throw here
-            // instead.
-            if (SelectedRelationshipTypes.DATA_ListValues_Id == 0 && vlbIsValid)
+            // Id 0 means the placeholder is still selected; no selection counts the same.
+            if ((SelectedRelationshipTypes?.DATA_ListValues_Id ?? 0) == 0 && vlbIsValid)
             {
                 vlbIsValid = false;
                 await Dialogs.AlertAsync("Tipo de realacion Genéro es requerido");
             }
-            if (SelectedBeneficiaryType.DATA_ListValues_Id == 0)
+            if ((SelectedBeneficiaryType?.DATA_ListValues_Id ?? 0) == 0 && vlbIsValid)
             {
                 vlbIsValid = false;
                 await Dialogs.AlertAsync("Tipo beneficiario es requerido");

@@ -356,17 +356,29 @@ namespace drarolix.ViewModels
                 return;
             }
 
-            var response = await _ApiDataService.LoanOperationActions(new LoanTransactionAppRequest
+            LoansAppResponse response = null;
+            try
             {
-                Action = LoanAction.ProcessLoanPayment,
-                LoanOperation_AppId = Loan?.LoanOperation_AppId,
-                SAV_SavingsAccount_Id = FromSavingSelected.SAV_SavingsAccount_Id,
-                IsAdditionalAmortizationAmount = IsAdditionalAmortizationAmount,
-                Amount = Amount.Value,
-                Description = Description.Value,
-                PaymentMode = SelectedLoanPaymentItem.Key
-            });
-            IsBusy = false;
+                response = await _ApiDataService.LoanOperationActions(new LoanTransactionAppRequest
+                {
+                    Action = LoanAction.ProcessLoanPayment,
+                    LoanOperation_AppId = Loan?.LoanOperation_AppId,
+                    SAV_SavingsAccount_Id = FromSavingSelected.SAV_SavingsAccount_Id,
+                    IsAdditionalAmortizationAmount = IsAdditionalAmortizationAmount,
+                    Amount = Amount.Value,
+                    Description = Description.Value,
+                    PaymentMode = SelectedLoanPaymentItem.Key
+                });
+            }
+            catch (Exception ex)
+            {
+                AnalyticsService.TrackError(ex, new Dictionary<string, string> { { "Method", "LoanPaymentViewModel.ProcessTapCommandAsync()" } });
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+            // A null response, caused by an exception, shows the general error message.
             await ShowMessageAsync(response?.SessionTag, true);
             if (response?.SessionTag?.IsSuccessFull == true)
                 await CancelTapCommandAsync();
@@ -389,7 +401,7 @@ namespace drarolix.ViewModels
                 {
                     tasks.Add(LoadSavingAccounts());
 
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             }
 
             // Waits for the account load collected in the continuation before the button is

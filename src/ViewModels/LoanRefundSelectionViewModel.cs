@@ -67,8 +67,9 @@ namespace drarolix.ViewModels
 
         private async Task SearchCommandAsync(string filter)
         {
-            // The match is case-sensitive. A null filter, or a null id or name on an item, throws
-            // here.
+            // The match is case-sensitive; a missing filter shows the whole list. A null id or name
+            // on an item throws here.
+            filter = filter ?? string.Empty;
             var filtered = _OriginalList.Where(x => x.LoanOperation_AppId.Contains(filter) || x.Loan_LoanType_Name.Contains(filter));
             LoanRefundList = new ObservableCollection<LoanPaymentInformationItem>(filtered);
         }
@@ -78,9 +79,9 @@ namespace drarolix.ViewModels
 
             if (await UpdateLoanaRefundSelection())
             {
-                // The whole list is sent back, checked and unchecked items alike; the receiver
-                // reads IsChecked.
-                MessagingCenter.Send<LoanaApplicationRequestViewModel, ObservableCollection<LoanPaymentInformationItem>>(NavService.GetPreviousViewModelModal<LoanaApplicationRequestViewModel>(), "LoanRefundSelection", LoanRefundList);
+                // The whole list is sent back, checked and unchecked items alike, whatever the
+                // search shows; the receiver reads IsChecked.
+                MessagingCenter.Send<LoanaApplicationRequestViewModel, ObservableCollection<LoanPaymentInformationItem>>(NavService.GetPreviousViewModelModal<LoanaApplicationRequestViewModel>(), "LoanRefundSelection", new ObservableCollection<LoanPaymentInformationItem>(_OriginalList));
                 await NavService.GoBackModal();
             }
         }
@@ -94,8 +95,9 @@ namespace drarolix.ViewModels
             if (IsBusy)
                 return false;
 
-            // At least one loan must be checked; cancel is the way to consolidate nothing.
-            if (!LoanRefundList.Any(x => x.IsChecked == true))
+            // At least one loan must be checked, shown by the search or not; cancel is the way to
+            // consolidate nothing.
+            if (!_OriginalList.Any(x => x.IsChecked == true))
             {
                 await Dialogs.AlertAsync(new Acr.UserDialogs.AlertConfig { Message = "Debe seleccionar una operación marcando el Check. Si no desea refundir/consolidar ninguno presionar botón cancelar", Title = "Atención", OkText = "Aceptar" });
                 return false;
@@ -115,7 +117,7 @@ namespace drarolix.ViewModels
                     var request = new UpdateLoanPaymentAppRequest
                     {
                         LOANA_LoanApplication_Id = LOANA_LoanApplicationId,
-                        LoanPaymentList = new List<LoanPaymentInformationItem>(LoanRefundList.Where(x => x.IsChecked))
+                        LoanPaymentList = new List<LoanPaymentInformationItem>(_OriginalList.Where(x => x.IsChecked))
                     };
 
                     response = await _ApiDataService.UpdateLoanaRefund(request);
