@@ -76,6 +76,10 @@ namespace drarolix.Tests
             Assert.Equal(11, ((DetailNewsViewModel)detail.BindingContext).News.APP_ERPApplicationNews_Id);
             await Phone.Tap(news.NewsTapCommand, news.ListNews[0]);
             await Phone.WaitFor(() => (phone.Current.BindingContext as DetailNewsViewModel)?.News.APP_ERPApplicationNews_Id == 13, "the list item's detail");
+
+            await phone.StopBackendAsync();
+            await Phone.Tap(Menu(phone).MenuCommand, nameof(NewsViewModel1));
+            await Phone.Alert("Ocurrió un problema realizando la operación");
         }
 
         [Fact]

@@ -97,7 +97,7 @@ namespace drarolix.ViewModels
 
         protected INavService NavService { get; set; }
         protected IAnalyticsService AnalyticsService { get; set; }
-        protected IUserDialogs Dialogs { get; }
+        protected IUserDialogs Dialogs { get; } = UserDialogs.Instance;
         public Command LottieFinishCommand { get; set; }
         public Command AnimationHasFinishedCommand { get; set; }
         public ImageSource Logo { get; set; }

@@ -590,6 +590,7 @@ namespace drarolix.ViewModels
             {
                 AnalyticsService.TrackError(ex,
                     new System.Collections.Generic.Dictionary<string, string> {{"Method", "LoginViewModel.LoginCommand()"}});
+                await ShowMessageAsync(null, true);
             }
             finally
             {
@@ -708,8 +709,7 @@ namespace drarolix.ViewModels
 
             isVisibleFingerPrint = Settings.FingerPrintAvailable == "1";
 
-            // Sets the field directly, so no change is raised for BiometricType.
-            _BiometricType = await Plugin.Fingerprint.CrossFingerprint.Current.GetAuthenticationTypeAsync();
+            BiometricType = await Plugin.Fingerprint.CrossFingerprint.Current.GetAuthenticationTypeAsync();
         }
 
         /// <summary>

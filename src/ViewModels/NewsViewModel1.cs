@@ -124,8 +124,8 @@ namespace drarolix.ViewModels
                 {
                     AnalyticsService.TrackEvent("Cargando Noticias", new Dictionary<string, string> { { "Method", "MainViewModel.LoadEntries()" } });
                     NResp = await _ApiDataService.GetNewsAsync(Data.AppVersionInfo.APP_ServerApplicationVersion_Id);
-                    // A null response or tag throws here and is only tracked by the catch, with no
-                    // message shown.
+                    // A null response or tag throws here; the catch tracks it and shows the general
+                    // error message.
                     if (NResp.SessionTag.IsSuccessFull)
                     {
                         // Flag 1 goes to the carousel and 0 to the list; any other value appears
@@ -148,6 +148,7 @@ namespace drarolix.ViewModels
             catch (Exception ex)
             {
                 AnalyticsService.TrackError(ex, new Dictionary<string, string> { { "Method", "NewsViewModel.LoadNews()" } });
+                await ShowMessageAsync(null, false);
             }
             finally
             {
