@@ -215,8 +215,6 @@ namespace drarolix.Views
             this.MyServiceMultiplePPaymentPage.BackgroundColor = Color.Gray;
             this.MyServiceMultiplePPaymentPage.Opacity = 0.5;
 
-            InitializeComponent();
-
             try
             {
                 // Only selected items get a row. Each row is 30 high, so 4 selected items give a
