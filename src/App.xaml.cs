@@ -10,7 +10,7 @@ using TinyIoC;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-// Compiles every XAML file, the class-less dictionary ZalraVo/Lorrivik.xaml included.
+// Compiles every XAML file.
 [assembly: XamlCompilation(XamlCompilationOptions.Compile)]
 
 namespace drarolix

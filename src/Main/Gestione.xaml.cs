@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace drarolix.Main
 {
-    // Its markup is ZalraVo/Lorrivik.xaml (x:Class names this class).
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Gestione : ResourceDictionary
     {
