@@ -9,7 +9,7 @@ using Xamarin.Forms;
 
 namespace drarolix.Tests
 {
-    /// <summary>Jobs 10 to 17: banking accounts, selection modals, coupons, beneficiaries, loans.</summary>
+    /// <summary>Banking accounts, selection modals, coupons, beneficiaries, loans.</summary>
     public class AccountsAndLoansTests
     {
         [Fact]

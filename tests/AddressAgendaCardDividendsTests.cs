@@ -6,7 +6,7 @@ using Xamarin.Forms;
 
 namespace drarolix.Tests
 {
-    /// <summary>Jobs 18 to 22: address update, agenda reservation and cancellation, digital card, dividends detail.</summary>
+    /// <summary>Address update, agenda reservation and cancellation, digital card, dividends detail.</summary>
     public class AddressAgendaCardDividendsTests
     {
         [Fact]

@@ -9,7 +9,7 @@ using Xamarin.Forms;
 namespace drarolix.Tests
 {
     /// <summary>
-    /// Jobs 23 to 27: loan application request and confirmation, multiple service payment, savings
+    /// Loan application request and confirmation, multiple service payment, savings
     /// transfer and its confirmation, savings withdrawal confirmation.
     /// </summary>
     public class LoanApplicationPaymentSavingsTests

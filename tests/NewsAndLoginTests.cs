@@ -13,7 +13,7 @@ using Xamarin.Forms;
 
 namespace drarolix.Tests
 {
-    /// <summary>Jobs 2 to 9: news, login and its token modes, recovery, fingerprint, version check, log out, about.</summary>
+    /// <summary>News, login and its token modes, recovery, fingerprint, version check, log out, about.</summary>
     public class NewsAndLoginTests
     {
         private const string TokenKey = "JBSWY3DPEHPK3PXP";

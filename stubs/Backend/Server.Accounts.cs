@@ -1,5 +1,5 @@
 // Stand-in for the cooperative's back end: the member's banking accounts, savings account types
-// and accounts, countries, agreement coupons and beneficiaries (jobs 10 to 14 and 16).
+// and accounts, countries, agreement coupons and beneficiaries.
 using drarolix.Models.Base;
 using drarolix.Models.Request;
 using drarolix.Models.Response;

@@ -1,6 +1,5 @@
 // Stand-in for the cooperative's back end: the menus by category (the LOAN menu of the loans home),
-// the payment of a loan from a savings account and the loans a loan application may refund (jobs 15
-// to 17).
+// the payment of a loan from a savings account and the loans a loan application may refund.
 using drarolix.Models.Base;
 using drarolix.Models.Request;
 using drarolix.Models.Response;

@@ -1,6 +1,6 @@
 // Stand-in for the cooperative's back end: the member's address with its catalogues, the agenda
 // events with their bookings and cancellation reasons, the member's digital card and the
-// dividends (jobs 18 to 22).
+// dividends.
 using drarolix.Models.Base;
 using drarolix.Models.Request;
 using drarolix.Models.Response;

@@ -1,6 +1,6 @@
 // Stand-in for the cooperative's back end: the loan application with its figures and credit rules,
-// the pending service vouchers and their payment, and the savings transfer and withdrawal
-// (jobs 23 to 27). The savings and banking accounts are those of Server.Accounts.cs.
+// the pending service vouchers and their payment, and the savings transfer and withdrawal.
+// The savings and banking accounts are those of Server.Accounts.cs.
 using drarolix.Models.Base;
 using drarolix.Models.Request;
 using drarolix.Models.Response;
@@ -262,7 +262,6 @@ namespace Backend
             return new LoanApplicationItem { Principal = amount + charges, Charges = charges, Term = term, Quota = Quota(amount + charges, 0.24m, term) };
         }
 
-        /// <summary>The fixed monthly quota that pays the principal at the annual rate over the months.</summary>
         /// <summary>Takes the amount out of the account's available and capital balances.</summary>
         private static void Debit(SavingsAccountItem account, decimal amount)
         {
@@ -270,6 +269,7 @@ namespace Backend
             account.SavingsAccount_CapitalBalance -= amount;
         }
 
+        /// <summary>The fixed monthly quota that pays the principal at the annual rate over the months.</summary>
         private static decimal Quota(decimal principal, decimal annualRate, int months)
         {
             var rate = (double)annualRate / 12;

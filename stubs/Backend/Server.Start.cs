@@ -1,5 +1,5 @@
 // Stand-in for the cooperative's back end: the calls of the start, the news, the login and the
-// member's session (jobs 1 to 9).
+// member's session.
 using drarolix.Models.Base;
 using drarolix.Models.Request;
 using drarolix.Models.Response;
