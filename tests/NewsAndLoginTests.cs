@@ -63,9 +63,9 @@ namespace drarolix.Tests
         {
             await using var phone = await Phone.StartAsync();
             await phone.Shows<NewsCarouselPage>();
-            await Phone.Tap(Menu(phone).MenuCommand, nameof(NewsViewModel1));
+            await Phone.Tap(Menu(phone).MenuCommand, nameof(NewsViewModel));
             var page = await phone.Shows<NewsPage>();
-            var news = (NewsViewModel1)page.BindingContext;
+            var news = (NewsViewModel)page.BindingContext;
             await Phone.WaitFor(() => news.IsLoaded, "the news");
 
             Assert.Equal(new[] { 11, 12 }, news.CarouselNews.Select(n => n.APP_ERPApplicationNews_Id));
@@ -78,7 +78,7 @@ namespace drarolix.Tests
             await Phone.WaitFor(() => (phone.Current.BindingContext as DetailNewsViewModel)?.News.APP_ERPApplicationNews_Id == 13, "the list item's detail");
 
             await phone.StopBackendAsync();
-            await Phone.Tap(Menu(phone).MenuCommand, nameof(NewsViewModel1));
+            await Phone.Tap(Menu(phone).MenuCommand, nameof(NewsViewModel));
             await Phone.Alert("Ocurrió un problema realizando la operación");
         }
 

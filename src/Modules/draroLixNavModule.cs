@@ -51,7 +51,7 @@ namespace drarolix.Modules
             // model left unmapped here has no page to open.
             navService.RegisterViewMapping(typeof(NewsCarouselViewModel), typeof(NewsCarouselPage));
             navService.RegisterViewMapping(typeof(DetailNewsViewModel), typeof(NewsItemDetailPage));
-            navService.RegisterViewMapping(typeof(NewsViewModel1), typeof(NewsPage));
+            navService.RegisterViewMapping(typeof(NewsViewModel), typeof(NewsPage));
 
             // Logon
             navService.RegisterViewMapping(typeof(LoginViewModel), typeof(LoginPage));

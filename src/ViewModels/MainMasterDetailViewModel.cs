@@ -33,7 +33,7 @@ namespace drarolix.ViewModels
             if (signedIn)
                 AddItem("Inicio", nameof(HomeViewModel));
             AddItem("Noticias", nameof(NewsCarouselViewModel));
-            AddItem("Lista de Noticias", nameof(NewsViewModel1));
+            AddItem("Lista de Noticias", nameof(NewsViewModel));
             AddItem(signedIn ? "Cerrar Sesión" : "Iniciar Sesión", signedIn ? nameof(LogOutViewModel) : nameof(LoginViewModel));
             AddItem("Acerca de", nameof(AboutViewModel));
             return Task.CompletedTask;
@@ -54,8 +54,8 @@ namespace drarolix.ViewModels
                 case nameof(NewsCarouselViewModel):
                     await NavigateTo<NewsCarouselViewModel>();
                     break;
-                case nameof(NewsViewModel1):
-                    await NavigateTo<NewsViewModel1>();
+                case nameof(NewsViewModel):
+                    await NavigateTo<NewsViewModel>();
                     break;
                 case nameof(LoginViewModel):
                     await NavigateTo<LoginViewModel>();

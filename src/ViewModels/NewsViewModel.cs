@@ -16,7 +16,7 @@ namespace drarolix.ViewModels
     /// View model for the news list screen: splits the fetched news into carousel items and plain
     /// list items and preselects the first carousel item.
     /// </summary>
-    public class NewsViewModel1 : BaseViewModel
+    public class NewsViewModel : BaseViewModel
     {
         #region Services
         private readonly IApiDataService _ApiDataService;
@@ -64,7 +64,7 @@ namespace drarolix.ViewModels
         #endregion
 
         #region Constructor
-        public NewsViewModel1(
+        public NewsViewModel(
         INavService navService,
         IApiDataService apiDataService,
         IAnalyticsService analyticsService,
