@@ -1,16 +1,13 @@
-namespace __XamlGeneratedCode__ {
-    
-    
+using Xamarin.Forms;
+namespace drarolix.Views {
     [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
-    public partial class __Type0b9bd7d276874963b902aca1fc80c1b7 : global::Xamarin.Forms.ResourceDictionary
-    {
+    public partial class Colors : global::Xamarin.Forms.ResourceDictionary {
         
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        public __Type0b9bd7d276874963b902aca1fc80c1b7()
-        {
-            // Loads the styles and values declared in Asepan.xaml; without this call the
-            // dictionary stays empty when screens look keys up.
+        public Colors() {
+            // Entries from Colors.xaml are added only by this call, so the dictionary is empty
+            // until it returns.
             this.InitializeComponent();
         }
     }

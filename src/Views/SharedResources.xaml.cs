@@ -1,13 +1,16 @@
-using Xamarin.Forms;
-namespace __XamlGeneratedCode__ {
+namespace drarolix.Views {
+    
+    
     [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
-    public partial class Asosykes : global::Xamarin.Forms.ResourceDictionary {
+    public partial class SharedResources : global::Xamarin.Forms.ResourceDictionary
+    {
         
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        public Asosykes() {
-            // Entries from Asosykes.xaml are added only by this call, so the dictionary is empty
-            // until it returns.
+        public SharedResources()
+        {
+            // Loads the styles and values declared in SharedResources.xaml; without this call the
+            // dictionary stays empty when screens look keys up.
             this.InitializeComponent();
         }
     }

@@ -4,9 +4,9 @@ using Xamarin.Forms.Xaml;
 namespace drarolix.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class Quanonia : ResourceDictionary
+    public partial class FormStyles : ResourceDictionary
     {
-        public Quanonia()
+        public FormStyles()
         {
             // Without this call the dictionary stays empty; the markup-defined resources load
             // here.
