@@ -425,14 +425,13 @@ namespace drarolix.ViewModels
                 IsBusy = false;
                 return;
             }
-            CustomerBeneficiaryAppResponse beneficiaryChildrenAppResponse = null;
+            CustomerBeneficiaryAppResponse beneficiaryAppResponse = null;
             try
             {
                 using (Dialogs.Loading("Salvando datos..."))
                 {
                     AnalyticsService.TrackEvent("Salvando datos", new Dictionary<string, string> { { "Method", "CustomerBeneficiaryEditionViewModel.SaveDataAsync()" }, });
-                    // This value is always overwritten by one of the two branches below.
-                    var vloActionType = BeneficiaryAction.GetBeneficiaryList;
+                    BeneficiaryAction vloActionType;
                     var vloBeneficiary = new CUST_Beneficiary
                     {
                         Person_FullName = _Person_FullName,
@@ -476,19 +475,19 @@ namespace drarolix.ViewModels
                     request.Data.Audit_Date = DateTime.Now;
                     request.Data.Audit_User = request.SessionTag.UserID;
                     request.Data.CUST_Customer_Id = request.SessionTag.CustomerID;
-                    beneficiaryChildrenAppResponse = await _ApiDataService.CustomerBeneficiaries(request);
+                    beneficiaryAppResponse = await _ApiDataService.CustomerBeneficiaries(request);
                 }
             }
             catch (Exception ex) { AnalyticsService.TrackError(ex, new Dictionary<string, string> { { "Method", "CustomerBeneficiaryEditionViewModel.SaveDataAsync()" }, }); }
             finally { IsBusy = false; }
             // A null response (exception) or an unsuccessful SessionTag keeps the user on the
             // screen and shows the message instead.
-            if (beneficiaryChildrenAppResponse != null && beneficiaryChildrenAppResponse.SessionTag.IsSuccessFull)
+            if (beneficiaryAppResponse != null && beneficiaryAppResponse.SessionTag.IsSuccessFull)
             {
                 await NavService.GoBack();
             }
             else
-                await ShowMessageAsync(beneficiaryChildrenAppResponse?.SessionTag, false);
+                await ShowMessageAsync(beneficiaryAppResponse?.SessionTag, false);
         }
         /// <summary>
         /// Shows at most one alert for name, ID, relationship and type in that order, since each

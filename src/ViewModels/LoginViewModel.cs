@@ -171,7 +171,6 @@ namespace drarolix.ViewModels
                     "Verifique su Identida"));
             if (result.Authenticated)
             {
-                var lastUserName = Settings.LastUserName;
                 // Returns null when the stored user name is absent or differs from the typed one;
                 // Password.Value then keeps whatever the field already held.
                 var acc = await GetAccount(UserName.Value);
@@ -529,8 +528,7 @@ namespace drarolix.ViewModels
 
                         // Records whether the device supports fingerprint, so LoadMainInit can
                         // show the fingerprint button on later launches.
-                        var canUseFingerPrintResult = await Plugin.Fingerprint.CrossFingerprint.Current.IsAvailableAsync(false);
-                        if (canUseFingerPrintResult)
+                        if (await Plugin.Fingerprint.CrossFingerprint.Current.IsAvailableAsync(false))
                         {
                             Settings.FingerPrintAvailable = "1";
                         }
@@ -564,8 +562,7 @@ namespace drarolix.ViewModels
         {
             if (IsBusy)
                 return;
-            var isValidUser = ValidateUserName();
-            if (!isValidUser)
+            if (!ValidateUserName())
                 return;
 
             IsBusy = true;
@@ -581,8 +578,7 @@ namespace drarolix.ViewModels
                         UserName = _UserName.Value
                     };
                     request.SessionTag.AppVersionID = Data.AppVersionInfo.APP_ServerApplicationVersion_Id;
-                    var resultData = await _ApiDataService.RecoverPassword(request);
-                    resultRespond = resultData;
+                    resultRespond = await _ApiDataService.RecoverPassword(request);
                 }
                 await ShowMessageAsync(resultRespond?.SessionTag, true);
             }

@@ -114,7 +114,7 @@ namespace drarolix.ViewModels
             _SocialNetworks = new ObservableCollection<HomeItem>();
             // The brands font family is resolved per platform from the resource dictionary; the
             // cast fails if the resource is not an OnPlatform<string>.
-            var FacebookIcon = (string)(OnPlatform<string>)Application.Current.Resources["FontAwesomeBrands"];
+            var brandsFontFamily = (string)(OnPlatform<string>)Application.Current.Resources["FontAwesomeBrands"];
             // Each contact button is added only when its parameter keyword exists in AppParams, so
             // the open handlers below can rely on finding that parameter.
             if (data.AppInfo.AppParams.Any(x => x.Parameter_KeyWord == "Parameters_FacebookPage"))
@@ -129,7 +129,7 @@ namespace drarolix.ViewModels
                     ERP_MenuItem_Status = 1,
                     ERP_MenuItem_TokenRequired = 0,
                     Icon = "\uf09a",
-                    FontFamilyIcon = FacebookIcon
+                    FontFamilyIcon = brandsFontFamily
                 });
             }
             if (data.AppInfo.AppParams.Any(x => x.Parameter_KeyWord == "Parameters_WebChatPage"))
@@ -174,7 +174,7 @@ namespace drarolix.ViewModels
                     ERP_MenuItem_Status = 1,
                     ERP_MenuItem_TokenRequired = 0,
                     Icon = "\uf232",
-                    FontFamilyIcon = FacebookIcon
+                    FontFamilyIcon = brandsFontFamily
                 });
             }
             // The exchange-rate request starts from the constructor and is not awaited, so
@@ -264,8 +264,7 @@ namespace drarolix.ViewModels
             APP_Parameter ParamData = Data.AppInfo.AppParams.Where(x => x.Parameter_KeyWord == "Parameters_FacebookPage").FirstOrDefault();
             try
             {
-                string fbUrl = string.Empty;
-                fbUrl = "fb://profile/" + ParamData.Parameter_Value;
+                var fbUrl = "fb://profile/" + ParamData.Parameter_Value;
                 if (Device.RuntimePlatform == "Android")
                 {
                     fbUrl = "fb://page/" + ParamData.Parameter_Value;

@@ -5,8 +5,8 @@ using drarolix.Services;
 
 namespace drarolix.ViewModels
 {
-    // Shells: the screens the navigation module maps that have no behaviour in this app yet; each
-    // carries only the base view model's services.
+    // Screens the navigation module maps that have no behaviour of their own; each carries only
+    // the base view model's services.
 
     public class CustomerStatementViewModel : BaseViewModel
     {

@@ -2,7 +2,7 @@ using Xamarin.Forms;
 
 namespace drarolix.Views
 {
-    // Shells: the pages the navigation module maps to the shell view models; plain pages.
+    // The plain pages the navigation module maps to the view models in ShellViewModels.cs.
 
     public class CustomerStatementPage : ContentPage { }
     public class CustomerStatementFeesPage : ContentPage { }
