@@ -191,14 +191,13 @@ namespace drarolix.Views
 
                 #region Navigate to Success Page
 
-                var ItemsListCount = viewModel.ItemsList.Count;
                 // The count in the return route is of all items, not only selected ones. For
                 // example, 3 items give the route ending in "/3".
-                string returnUrl = $"{Global_Static.ServiceMultiplePaymentsPage}/{ItemsListCount}";
-                string Title = $"{Global_Static.TIDLANG.Find("PaymentSuccessful")}";
-                string Message = $"{Global_Static.TIDLANG.Find("PaymentSuccessfulF")}";
+                string returnUrl = $"{Global_Static.ServiceMultiplePaymentsPage}/{viewModel.ItemsList.Count}";
+                string title = Global_Static.TIDLANG.Find("PaymentSuccessful");
+                string message = Global_Static.TIDLANG.Find("PaymentSuccessfulF");
 
-                var NewSuccessPage = new SuccessfulPage(returnUrl, Title, Message);
+                var NewSuccessPage = new SuccessfulPage(returnUrl, title, message);
 
                 #endregion
 
@@ -219,11 +218,11 @@ namespace drarolix.Views
             {
                 // Only selected items get a row. Each row is 30 high, so 4 selected items give a
                 // grid 120 high. With none selected, an empty grid is still added.
-                var ItemsList = viewModel.ItemsList.Where(t => t.Selected == true).ToList();
+                var selectedItems = viewModel.ItemsList.Where(t => t.Selected == true).ToList();
                 var GenericMultiplePaymentsBlockGrid = new Grid();
 
                 // Columns are 0 reference, 1 description, 2 amount and 3 currency text.
-                for (int i = 0; i < ItemsList.Count; i++)
+                for (int i = 0; i < selectedItems.Count; i++)
                 {
                     GenericMultiplePaymentsBlockGrid.RowDefinitions.Add(new RowDefinition() { Height = 30 });
 
@@ -238,23 +237,23 @@ namespace drarolix.Views
                     ColumnRef.FontFamily = "#OpenSansBold";
                     ColumnRef.Margin = new Thickness(1, 0, 1, 0);
                     ColumnRef.VerticalTextAlignment = TextAlignment.Center;
-                    ColumnRef.Text = ItemsList[i].ReferenceId.ToString();
+                    ColumnRef.Text = selectedItems[i].ReferenceId.ToString();
                     GenericMultiplePaymentsBlockGrid.Children.Add(ColumnRef, 0, i);
                     #endregion
 
                     #region 2nd Column
-                    Label ColumnPH = new Label();
-                    ColumnPH.TextColor = Color.White;
-                    ColumnPH.BackgroundColor = Color.Transparent;
-                    ColumnPH.FontSize = 12;
-                    ColumnPH.VerticalOptions = LayoutOptions.Center;
-                    ColumnPH.HorizontalOptions = LayoutOptions.Start;
-                    ColumnPH.HorizontalTextAlignment = TextAlignment.Start;
-                    ColumnPH.FontFamily = "#OpenSansRegular";
-                    ColumnPH.Margin = new Thickness(1, 0, 1, 0);
-                    ColumnPH.VerticalTextAlignment = TextAlignment.Center;
-                    ColumnPH.Text = ItemsList[i].Description;
-                    GenericMultiplePaymentsBlockGrid.Children.Add(ColumnPH, 1, i);
+                    Label ColumnDescription = new Label();
+                    ColumnDescription.TextColor = Color.White;
+                    ColumnDescription.BackgroundColor = Color.Transparent;
+                    ColumnDescription.FontSize = 12;
+                    ColumnDescription.VerticalOptions = LayoutOptions.Center;
+                    ColumnDescription.HorizontalOptions = LayoutOptions.Start;
+                    ColumnDescription.HorizontalTextAlignment = TextAlignment.Start;
+                    ColumnDescription.FontFamily = "#OpenSansRegular";
+                    ColumnDescription.Margin = new Thickness(1, 0, 1, 0);
+                    ColumnDescription.VerticalTextAlignment = TextAlignment.Center;
+                    ColumnDescription.Text = selectedItems[i].Description;
+                    GenericMultiplePaymentsBlockGrid.Children.Add(ColumnDescription, 1, i);
                     #endregion
 
                     #region 3rd Column
@@ -268,7 +267,7 @@ namespace drarolix.Views
                     ColumnAmount.FontFamily = "#OpenSansRegular";
                     ColumnAmount.Margin = new Thickness(1, 0, 1, 0);
                     ColumnAmount.VerticalTextAlignment = TextAlignment.Center;
-                    ColumnAmount.Text = ItemsList[i].Amount.ToString();
+                    ColumnAmount.Text = selectedItems[i].Amount.ToString();
                     GenericMultiplePaymentsBlockGrid.Children.Add(ColumnAmount, 2, i);
                     #endregion
 

@@ -59,13 +59,13 @@ namespace drarolix.Views
                     await Navigation.PushPopupAsync(new ClosePopupControl((int)scrollView.Height));
                     // A missing or negative ID is sent as null, so the popup only ever receives a
                     // non-negative account ID.
-                    await vm.NavigationService.NavigateToPopupSaving(SelectionType.FromSaving,vm.FromSelectedAccountID == null || vm.FromSelectedAccountID.Value < 0 ?  null : (int?)vm.FromSelectedAccountID.Value);
+                    await vm.NavigationService.NavigateToPopupSaving(SelectionType.FromSaving,vm.FromSelectedAccountID == null || vm.FromSelectedAccountID.Value < 0 ?  null : vm.FromSelectedAccountID.Value);
                 });
 
                 vm.ToSavingSelectionCommand = new Command(async () =>
                 {
                     await Navigation.PushPopupAsync(new ClosePopupControl((int)scrollView.Height));
-                    await vm.NavigationService.NavigateToPopupSaving(SelectionType.ToSaving,vm.ToSelectedAccountID == null || vm.ToSelectedAccountID.Value < 0 ? null : (int?)vm.ToSelectedAccountID.Value);
+                    await vm.NavigationService.NavigateToPopupSaving(SelectionType.ToSaving,vm.ToSelectedAccountID == null || vm.ToSelectedAccountID.Value < 0 ? null : vm.ToSelectedAccountID.Value);
                 });
             }
         }
