@@ -8,8 +8,8 @@ namespace drarolix.Views
     {
         public LoanaApplicationConfirmationPage()
         {
-            // Builds the controls declared in the XAML; nothing exists before it runs.
             BuildLayout();
+            // Builds the controls declared in the XAML; nothing exists before it runs.
             InitializeComponent();
         }
     }

@@ -12,7 +12,7 @@ namespace drarolix.Views {
         private Entry txtFromCapitalBalance, txtFromInterestBalance, txtToCapitalBalance, xDescriptionEntry, xAmountTransactionEntry, xInterestAmountTransactionEntry;
         private ScrollView scrollView;
 
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]private void InitializeComponent() {
+        private void InitializeComponent() {
             xSavingSelectionButton = new Button();
             txtFromCapitalBalance = new Entry();
             txtFromInterestBalance = new Entry();
